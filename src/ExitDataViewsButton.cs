@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ExitDataViewsButton : MonoBehaviour {
+	
+	void OnClick()
+	{
+		Messenger.Broadcast ("ResetObjects");
+		Messenger.Broadcast ("ResetCamera");
+	}
+}

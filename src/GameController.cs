@@ -1,0 +1,8 @@
+using UnityEngine;
+public class GameController : MonoBehaviour
+{
+	void OnApplicationQuit()
+	{
+		PlayerPrefs.Save();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class HierarchyPanelRefresh : MonoBehaviour
+{
+	private void OnEnable()
+	{
+		Debug.Log("Refresh");
+		Messenger.Broadcast("RefreshHierarchyPanel");
+	}
+}

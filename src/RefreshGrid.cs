@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RefreshGrid : MonoBehaviour {
+	public UIGrid grid;
+	
+	private void OnEnable(){
+		grid.Reposition();
+	}
+}

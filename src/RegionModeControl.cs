@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RegionModeControl : MonoBehaviour {
+	
+	private void OnClick(){
+		Messenger.Broadcast("ToggleRegionMode");
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Solid : MonoBehaviour, IRemovable {
+	
+	public void Init(){
+		transform.renderer.enabled = true;
+		transform.gameObject.layer = 0;
+		Shader s = Shader.Find("Diffuse");
+		transform.renderer.material.shader = s;
+		Color c = transform.renderer.material.color;
+		c.a = 1f;
+		DB.SetObjectState(transform, OState.Solid);
+	}
+	
+	public void Remove(){
+		Destroy (this);
+	}
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class WindowsProBuildType: IBuildType {
+
+	private string buildName;
+	private string proUrl;
+	private string rateUrl;
+	private string marketUrl;
+		
+	private bool isMobile;
+	private bool isMouseScrollCorrectionNeded;
+	private string[] availableSystems;
+	
+	private GameObject rateButton;
+	
+	public WindowsProBuildType() {
+		buildName = "WindowsPro";
+		isMobile = false;
+		isMouseScrollCorrectionNeded = false;
+
+		availableSystems = new string[]{ "Skeletal System", "Muscular System", "Urinary System", "Reproductive System", "Digestive System", "Respiratory System", "Nervous System", "Circulatory System"};
+
+		rateUrl = "http://www.anatomy3d.example/buy.html";
+		marketUrl = "http://www.anatomy3d.example/buy.html";
+		proUrl = "http://www.anatomy3d.example/buy.html";
+	}
+
+	string IBuildType.GetBuildName()
+	{
+		return buildName;
+	}
+	
+	bool IBuildType.IsMobile()
+	{
+		return isMobile;
+	}
+	
+	bool IBuildType.IsMouseScrollCorrectionNeded(){
+		return isMouseScrollCorrectionNeded;
+	}
+
+	string IBuildType.GetRateURL()
+	{
+		return rateUrl;
+	}
+	
+	string IBuildType.GetMarketURL()
+	{
+		return marketUrl;
+	}
+	
+	string IBuildType.GetProURL()
+	{
+		return proUrl;
+	}
+	
+	string[] IBuildType.GetAvailableSystems(){
+		if (availableSystems == null){
+			Debug.LogError("availableSystems not set!");
+		}
+		
+		return availableSystems;
+	}
+
+}

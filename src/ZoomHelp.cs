@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ZoomHelp : MonoBehaviour {
+
+	private void OnClick(){
+		Destroy (gameObject);
+	}
+}

@@ -1,0 +1,49 @@
+/*
+ * Zooms the orbit camera out while this button is held: the press handler records whether it is
+ * down, and Update raises TBDragOrbit's IdealDistance each frame. Start looks up the orbit
+ * component once.
+ */
+using UnityEngine;
+
+public class ZoomOut : MonoBehaviour 
+{
+	public GameObject OrbitCam;
+	private TBDragOrbit Orbit;
+	public float sensitivity = 0.02f;
+	private bool clicked = false;
+
+	void Start () 
+	{
+		Orbit = OrbitCam.GetComponent<TBDragOrbit>();
+	}
+	
+	void OnEnable()
+	{
+		UIEventListener.Get (this.gameObject).onPress += this.OnPressed;
+	}
+	
+	void OnDisable()
+	{
+		UIEventListener.Get (this.gameObject).onPress -= this.OnPressed;
+	}
+	
+	private void OnPressed(GameObject go, bool b)
+    {
+    	if(b){
+    		clicked = true;
+    	}
+    	else{
+    		clicked = false;
+    	}
+    }
+	
+	void Update ()
+	{
+		if(clicked){
+			// Scaled by frame time, so holding for one second adds 0.02 at the default
+			// sensitivity, whatever the frame rate; no limit is applied here.
+			Orbit.IdealDistance += Time.deltaTime * sensitivity;
+		}
+	}
+	
+}
