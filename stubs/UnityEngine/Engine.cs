@@ -51,6 +51,9 @@ namespace UnityEngine
 
 		public static void RegisterLevel(string name, Action build) { levels[name] = build; }
 
+		/// <summary>The objects at the top of the scene, in the order they were made.</summary>
+		public static GameObject[] Roots() { return objects.Where(o => o.transform.parentField == null).ToArray(); }
+
 		public static string FirstLevel { get { return levels.Keys.First(); } }
 
 		public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
