@@ -7,9 +7,11 @@ public class AdjustClipping : MonoBehaviour {
     public int height_clip_correction;
 	// Use this for initialization
 	void OnEnable () {
+		Messenger.AddListener("ReAdjustClipping", OnClippingAdjust);
 	}
 	void OnDisable()
 	{
+		Messenger.RemoveListener("ReAdjustClipping", OnClippingAdjust);
 	}
 	void Start () {
 		SetClipping();

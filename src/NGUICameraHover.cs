@@ -10,7 +10,8 @@ public class NGUICameraHover : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-	
+		if (Application.isEditor || Application.isWebPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.NaCl )
+			InvokeRepeating("CheckHover", 2f, 0.1f);
 	}
 	
 	void CheckHover()

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class PrepareObject : MonoBehaviour 
 {
 	public GameObject prefabToPrepare;
-	void OnEnable(){}
+	void OnEnable(){ StartCoroutine(StartPrepare()); }
 	void OnDisable(){}
 	void Prepare()
 	{

@@ -30,13 +30,13 @@ public class SearchControl : MonoBehaviour
 
 	private void OnEnable()
 	{
-		Messenger.AddListener("OnResetObjects", OnResetObjects);
+		Messenger.AddListener("ResetObjects", OnResetObjects);
 		UIEventListener.Get(searchExitButton).onClick += OnExitSearch;
 	}
 
 	private void OnDisable()
 	{
-		Messenger.RemoveListener("OnResetObjects", OnResetObjects);
+		Messenger.RemoveListener("ResetObjects", OnResetObjects);
 		UIEventListener.Get(searchExitButton).onClick -= OnExitSearch;
 	}
 

@@ -1,0 +1,54 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Parts that are heard, registered or started under the right name.</summary>
+public class WiringTests
+{
+	[Fact]
+	public void Reset_puts_both_search_fields_back_to_their_placeholder() => Fresh.Run(() =>
+	{
+		var run = new Run("Main");
+		run.Do("click _1$Skeletal System/HLabel", "click _0$Search/Input", "click Search/Input");
+		var hierarchySearch = GameObject.Find("_0$Search").GetComponentInChildren<UIInput>();
+		var panelSearch = GameObject.Find("Search").GetComponentInChildren<UIInput>();
+		Assert.Equal("", hierarchySearch.text);
+		Assert.Equal("", panelSearch.text);
+		UICamera.Click(GameObject.Find("ResetButton"));
+		Assert.Equal("Search...", hierarchySearch.text);
+		Assert.Equal("Type here...", panelSearch.text);
+	});
+
+	[Fact]
+	public void Fullscreen_reclips_the_hierarchy_panel_after_half_a_second() => Fresh.Run(() =>
+	{
+		new Run("Main");
+		var panel = GameObject.Find("HierarchyTab").GetComponentInChildren<UIPanel>();
+		Assert.Equal(768 - 200, panel.clipRange.w);
+		UICamera.Click(GameObject.Find("Fullscreen"));
+		Engine.Run(0.4f);
+		Assert.Equal(768 - 200, panel.clipRange.w);
+		Engine.Run(0.2f);
+		Assert.Equal(480 - 200, panel.clipRange.w);
+	});
+
+	[Fact]
+	public void Enabling_PrepareObject_shows_the_static_progress_then_clears_it() => Fresh.Run(() =>
+	{
+		new Run("Main");
+		var label = GameObject.Find("StaticProgress").GetComponentInChildren<UILabel>();
+		var prepare = GameObject.Find("PrepareModel");
+		prepare.SetActive(false);
+		prepare.SetActive(true);
+		Assert.Equal("Please wait...preparing model...", label.text);
+		Engine.Run(0.2f);
+		Assert.Equal("", label.text);
+	});
+
+	[Fact]
+	public void Mouse_over_a_part_logs_it() => Fresh.Run(() =>
+	{
+		var run = new Run("Test");
+		Assert.Contains("hover: Cranium", run.Do("mouse Cranium", "wait 2"));
+		Assert.Contains("hover: nothing", run.Do("mouse 5 5"));
+	});
+}
