@@ -165,13 +165,14 @@ public static class Scenes
 		SearchDummyObjectControl searchDummy = Obj("SEARCHDUMMY").AddComponent<SearchDummyObjectControl>();
 		Obj("AdManagerAndroid");
 
-		// A small group behind the camera for the test buttons and the editor tools.
+		// A small model behind the camera, not yet tagged as groups, for the test buttons and the
+		// editor tools.
 		GameObject testModel = Obj("Test Model");
-		testModel.tag = "Skeletal System Group";
 		testModel.transform.position = new Vector3(0, 3.4f, -40);
+		GameObject testGroup = Obj("Test Group", testModel);
 		for (int i = 1; i <= 2; i++)
 		{
-			GameObject part = Obj("Test Part " + i, testModel, i * 2 - 3);
+			GameObject part = Obj("Test Part " + i, testGroup, i * 2 - 3);
 			part.tag = "Skeletal System";
 			part.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
 			part.AddComponent<MeshCollider>();
