@@ -23,8 +23,7 @@ public class OMarker : MonoBehaviour
 		}
 		
 		
-		go.AddComponent<Marker>();
-		marker = go.GetComponent<Marker>();
+		marker = go.AddComponent<Marker>();
 	}
 	
 }
