@@ -272,6 +272,7 @@ public class HControl : MonoBehaviour
 	{
 		if (draggablePanel.gameObject.active)
 		{
+			StopAllCoroutines();
 			StartCoroutine(Rebuild());
 		}
 	}

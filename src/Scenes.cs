@@ -430,7 +430,7 @@ public static class Scenes
 		swipeArea.AddComponent<PanelToggle>().TabPanel = tabControl;
 
 		GameObject hierarchy = tabControl.TabPanels[0];
-		GameObject mainTable = Obj("MainTable", hierarchy, 0, 250);
+		GameObject mainTable = Obj("MainTable", hierarchy, 100, 250);
 		UITable mainTableTable = mainTable.AddComponent<UITable>();
 		GameObject search = Obj("Search", mainTable);
 		SearchControl searchControl = Input(search, "Input", 0, 0, "Type here...").gameObject.AddComponent<SearchControl>();

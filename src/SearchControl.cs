@@ -58,6 +58,7 @@ public class SearchControl : MonoBehaviour
 
 	private void OnInputChanged()
 	{
+		StopAllCoroutines();
 		SetFocus();
 		if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
 		{
