@@ -482,7 +482,7 @@ public static class Scenes
 		fullscreenToggle.ExitFullscreenButton = exitFullscreen;
 		Checkbox(settings, "ShowOnStart", 0, 120, "Show controls on start", true).gameObject.AddComponent<ShowOnStart>();
 		Button(settings, "ResetClip", "Button", 0, 80, "Reset clipping").AddComponent<ResetClip>();
-		settings.AddComponent<AdjustMouseScroll>().draggablePanel = hierarchyPanel;
+		settings.AddComponent<AdjustMouseScroll>().draggablePanel = dataPanel;
 
 		GameObject help = tabControl.TabPanels[3];
 		GameObject controls = Obj("Controls", help, 0, 150);
@@ -502,7 +502,8 @@ public static class Scenes
 		Button(about, "Youtube", "Youtube", 120, 200).AddComponent<FollowYoutube>();
 		Button(about, "Brivirel", "Brivirel", -60, 160).AddComponent<FollowBrivirel>();
 		Button(about, "iOSBanner", "iOSBanner", 60, 160).AddComponent<iOSFreeBanner>();
-		UIInput feedback = Input(about, "Feedback", 0, 100, "Type here...");
+		UIInput feedback = Input(about, "Feedback", 0, 100, "");
+		feedback.label.text = "Type here...";
 		Button(about, "Send", "Button", 0, 60, "Send").AddComponent<SendFeedback>().inputText = feedback.label;
 
 		// A camera whose viewport follows two markers on the UI.
