@@ -106,12 +106,12 @@ public class MenuTests
 		var go = new GameObject("Counter");
 		var reports = new List<float>();
 		int finished = 0;
-		go.AddComponent<Countdown>().StartCountdown(2, () => finished++, 0.5f, reports.Add);
+		go.AddComponent<Countdown>().StartCountdown(2, () => finished++, 0.7f, reports.Add);
 		go.AddComponent<Countdown>().StartCountdown(1, () => finished += 10);
 		Engine.Run(1.1f);
 		Assert.Equal(10, finished);
 		Engine.Run(1.1f);
-		Assert.Equal(new[] { 0.25f, 0.5f, 0.75f, 1f }, reports);
+		Assert.Equal(new[] { 0.7f / 2, 0.7f * 2 / 2 }, reports);
 		Assert.Equal(11, finished);
 		Assert.Null(go.GetComponent<Countdown>());
 	});

@@ -140,7 +140,7 @@ namespace UnityEngine
 
 		public static void Run(float seconds)
 		{
-			for (float t = 0; t < seconds - 1e-4f && !QuitRequested; t += FrameTime) Frame();
+			for (int n = (int)Math.Round(seconds / FrameTime); n > 0 && !QuitRequested; n--) Frame();
 		}
 
 		/// <summary>Ends the program: OnApplicationQuit on every script.</summary>

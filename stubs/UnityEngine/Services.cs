@@ -106,7 +106,8 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad { get { return time - levelStart; } }
 		public static int frameCount { get; private set; }
 
-		internal static void Advance(float dt) { deltaTime = dt; time += dt; frameCount++; }
+		/// <summary>Counted in frames, so that the clock does not drift.</summary>
+		internal static void Advance(float dt) { deltaTime = dt; frameCount++; time = (float)(frameCount * (double)dt); }
 		internal static void LevelLoaded() { levelStart = time; }
 		internal static void Reset() { deltaTime = time = levelStart = 0; frameCount = 0; }
 	}
