@@ -30,6 +30,7 @@ public class ObjectNameControl : MonoBehaviour {
 	}
 
 	private void OnObjectsReset(){
+		selection = string.Empty;
 		objectName.text = string.Empty;
 	}
 

@@ -167,6 +167,8 @@ public class SelectionTests
 		Assert.False(TabButtonsControl.PanelExpanded);
 		Assert.True(Go("Camera Target").transform.position == new Vector3(0, 3.4f, 0));
 		Assert.Equal(12f, Camera.main.GetComponent<TBDragOrbit>().IdealDistance);
+		run.Do("mouse Femur, left");
+		Assert.Equal("[fcff00]\\Femur, left[-]", Go("ObjectName").GetComponentInChildren<UILabel>().text);
 	});
 
 	[Fact]
