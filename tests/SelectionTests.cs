@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>Selection, focus, hover, states, the hide tool and reset (issue 6).</summary>
 public class SelectionTests
 {
-	static Run Main(params string[] args)
+	static Run Viewer(params string[] args)
 	{
 		var run = new Run(args.Concat(new[] { "Main" }).ToArray());
 		run.Do("wait 2");
@@ -30,7 +30,7 @@ public class SelectionTests
 	[Fact]
 	public void Tap_selects_a_part_with_name_mark_path_and_state_sprite() => Fresh.Run(() =>
 	{
-		var run = Main();
+		var run = Viewer();
 		var cranium = Go("Cranium");
 		var femur = Go("Femur, left");
 		femur.MakeTransparent();
@@ -51,7 +51,7 @@ public class SelectionTests
 	[Fact]
 	public void Double_tap_moves_the_target_and_with_assisted_zoom_the_distance() => Fresh.Run(() =>
 	{
-		var run = Main();
+		var run = Viewer();
 		var orbit = Camera.main.GetComponent<TBDragOrbit>();
 		var target = Go("Camera Target").transform;
 		run.Do("doubletap Cranium", "wait 1");
@@ -68,7 +68,7 @@ public class SelectionTests
 	[Fact]
 	public void Hover_names_the_part_under_the_mouse_until_it_leaves() => Fresh.Run(() =>
 	{
-		var run = Main();
+		var run = Viewer();
 		run.Do("tap Mandible", "mouse Cranium");
 		Assert.Equal("Mandible[fcff00]\\Cranium[-]", Label("ObjectName"));
 		Assert.Equal("Cranium", Label("HoverName"));
@@ -80,7 +80,7 @@ public class SelectionTests
 	[Fact]
 	public void State_button_cycles_the_selection_only() => Fresh.Run(() =>
 	{
-		var run = Main();
+		var run = Viewer();
 		var cranium = Go("Cranium");
 		Assert.DoesNotContain("ERROR", run.Do("click StateButton"));
 		Is(cranium, OState.Solid, "Diffuse");
@@ -104,7 +104,7 @@ public class SelectionTests
 	[InlineData("Android")]
 	public void CycleStates_and_ChangeObjectState_on_a_group(string platform) => Fresh.Run(p =>
 	{
-		var run = Main("--platform", p);
+		var run = Viewer("--platform", p);
 		Assert.DoesNotContain("ERROR", run.Do("click ToolsButton", "click CycleStates"));
 		Assert.Equal(OState.Solid, State("Cranium"));
 		run.Do("tap Cranium", "click CycleStates");
@@ -121,7 +121,7 @@ public class SelectionTests
 	[Fact]
 	public void Hierarchy_buttons_cycle_a_part_and_a_group_by_its_aggregate() => Fresh.Run(() =>
 	{
-		var run = Main();
+		var run = Viewer();
 		run.Do("tap Cranium", "mouse 5 5", "click 5$Mandible/HButton");
 		Assert.Equal(OState.Transparent, State("Mandible"));
 		Assert.Equal("TransparentState", Sprite("5$Mandible"));
@@ -141,7 +141,7 @@ public class SelectionTests
 	[Fact]
 	public void Hide_tool_hides_tapped_parts_until_toggled_back() => Fresh.Run(() =>
 	{
-		var run = Main();
+		var run = Viewer();
 		run.Do("tap Cranium", "click ToolsButton", "click HideTool");
 		Assert.Equal("HideObject", Sprite("HideTool"));
 		run.Do("tap Mandible");
@@ -155,7 +155,7 @@ public class SelectionTests
 	[Fact]
 	public void Reset_shows_every_part_clears_the_selection_modes_panel_and_camera() => Fresh.Run(() =>
 	{
-		var run = Main();
+		var run = Viewer();
 		run.Do("click TabButtons/1$Hierarchy", "doubletap Cranium", "mouse 5 5", "click StateButton");
 		run.Do("click ToolsButton", "click HideTool", "tap Mandible");
 		Assert.True(TabButtonsControl.PanelExpanded);
@@ -168,13 +168,13 @@ public class SelectionTests
 		Assert.True(Go("Camera Target").transform.position == new Vector3(0, 3.4f, 0));
 		Assert.Equal(12f, Camera.main.GetComponent<TBDragOrbit>().IdealDistance);
 		run.Do("mouse Femur, left");
-		Assert.Equal("[fcff00]\\Femur, left[-]", Go("ObjectName").GetComponentInChildren<UILabel>().text);
+		Assert.Equal("[fcff00]\\Femur, left[-]", Label("ObjectName"));
 	});
 
 	[Fact]
 	public void X_hides_the_test_group_and_load2_makes_the_selection_transparent() => Fresh.Run(() =>
 	{
-		var run = Main();
+		var run = Viewer();
 		Assert.Equal(2, Run.Lines(run.Do("click ToolsButton", "click X"), "Group state").Length);
 		Assert.All(Go("Test Model").GetComponentsInChildren<Renderer>(), r => Assert.False(r.enabled));
 		Assert.Equal(2, Go("Test Part 1").layer);
