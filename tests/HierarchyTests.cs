@@ -119,7 +119,7 @@ public class HierarchyTests
 		Assert.Contains("sprite " + Systems + "_2$Muscular System/HButton: HiddenState", look);
 		Assert.Contains("label " + Systems + "_2$Muscular System/HLabel: [PRO] Muscular System", look);
 
-		var element = GameObject.Find("ElementsGrid").transform.GetChild(1);
+		var element = GameObject.Find("ElementsGrid").GetComponentsInChildren<Transform>().First(t => t.name == "_2$Muscular System");
 		var tab = GameObject.Find("HierarchyTab");
 		tab.SetActive(false);
 		element.localPosition = new Vector3(5, 5, 0);

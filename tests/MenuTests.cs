@@ -16,7 +16,7 @@ public class MenuTests
 		Assert.True(Playing("MainPanelHolder") && Playing("ScoresHolder"));
 		Assert.False(Playing("OptionsHolder") || Playing("HelpHolder"));
 		run.Do("wait 1");
-		UICamera.Click(GameObject.Find("ScoresPanel").transform.GetChild(1).gameObject);
+		UICamera.Click(System.Array.Find(GameObject.Find("ScoresPanel").GetComponentsInChildren<Transform>(), t => t.name == "Back").gameObject);
 		Assert.True(Playing("MainPanelHolder") && Playing("ScoresHolder"));
 		Assert.False(Playing("OptionsHolder") || Playing("HelpHolder"));
 	});

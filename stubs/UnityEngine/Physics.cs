@@ -57,7 +57,7 @@ namespace UnityEngine
 				}
 				if (miss || near >= best) continue;
 				best = near;
-				hit = new RaycastHit { collider = c, point = ray.GetPoint(near), distance = near };
+				hit = new RaycastHit { collider = c };
 			}
 			return hit.collider != null;
 		}

@@ -60,10 +60,10 @@ namespace UnityEngine
 		public static bool fullScreen { get; set; }
 		public static Resolution[] resolutions { get; } =
 		{
-			new Resolution { width = 640, height = 480, refreshRate = 60 },
-			new Resolution { width = 800, height = 600, refreshRate = 60 },
-			new Resolution { width = 1024, height = 768, refreshRate = 60 },
-			new Resolution { width = 1920, height = 1080, refreshRate = 60 },
+			new Resolution { width = 640, height = 480 },
+			new Resolution { width = 800, height = 600 },
+			new Resolution { width = 1024, height = 768 },
+			new Resolution { width = 1920, height = 1080 },
 		};
 
 		public static void SetResolution(int w, int h, bool full)
@@ -81,7 +81,6 @@ namespace UnityEngine
 		static bool down, pressed, released;
 		public static Vector3 mousePosition { get; internal set; }
 
-		public static bool GetMouseButton(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && pressed; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && released; }
 
@@ -115,7 +114,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Out.WriteLine(message); }
-		public static void LogWarning(object message) { Engine.Out.WriteLine("WARNING: " + message); }
 		public static void LogError(object message) { Engine.Out.WriteLine("ERROR: " + message); }
 
 		public static void LogException(Exception e)
