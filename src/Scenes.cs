@@ -574,8 +574,8 @@ public static class Scenes
 		gui.ScoresButton = Button(mainPanel, "Scores", "Button", 0, 70, "Scores");
 		gui.HelpButton = Button(mainPanel, "Help", "Button", 0, 30, "Help");
 		gui.OptionsPanel = optionsPanel;
-		gui.DifficultyPopUpList = Popup(optionsPanel, "Difficulty", 40, "Normal", "Easy", "Normal", "Hard");
-		gui.GraphicsPopUpList = Popup(optionsPanel, "Graphics", 0, "Good", "Fastest", "Good", "Beautiful");
+		gui.DifficultyPopUpList = Popup(optionsPanel, "Difficulty", 40, "Normal");
+		gui.GraphicsPopUpList = Popup(optionsPanel, "Graphics", 0, "Good");
 		gui.SoundsCheckbox = Checkbox(optionsPanel, "Sounds", 0, -40, "Sounds", true).gameObject;
 		gui.OptionsBackButton = Button(optionsPanel, "Back", "Button", 0, -80, "Back");
 		gui.ScoresPanel = scoresPanel;
@@ -587,11 +587,10 @@ public static class Scenes
 		gui.InfoMessageControl = messageControl;
 	}
 
-	static GameObject Popup(GameObject parent, string name, float y, string selection, params string[] items)
+	static GameObject Popup(GameObject parent, string name, float y, string selection)
 	{
 		GameObject go = Button(parent, name, "Popup", 0, y, name);
 		UIPopupList popup = go.AddComponent<UIPopupList>();
-		popup.items.AddRange(items);
 		popup.selection = selection;
 		return go;
 	}

@@ -1,7 +1,6 @@
 // Stand-in for the NGUI plug-in's event side (UICamera, UIEventListener, UICheckbox, UISlider,
 // UIPopupList, UIInput, NGUITools): the host's clicks, presses, hovers and typing enter through
 // UICamera and reach the widgets as NGUI's messages.
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>Where the host's input on widgets enters: messages go to the widget's object.</summary>
@@ -162,7 +161,6 @@ public class UISlider : MonoBehaviour
 
 public class UIPopupList : MonoBehaviour
 {
-	public List<string> items = new List<string>();
 	[SerializeField] string mSelection = "";
 
 	public string selection { get { return mSelection; } set { mSelection = value; } }
