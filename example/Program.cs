@@ -56,14 +56,7 @@ public sealed class Player
 	}
 
 	/// <summary>OnApplicationQuit on every script, once.</summary>
-	public void Quit()
-	{
-		if (quitDone) return;
-		quitDone = true;
-		Engine.Quit();
-	}
-
-	bool quitDone;
+	public void Quit() { Engine.Quit(); }
 
 	/// <summary>Runs one command and its settle; false once the program has quit.</summary>
 	public bool Execute(string line)

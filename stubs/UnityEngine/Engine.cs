@@ -30,11 +30,8 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		internal static readonly HashSet<Renderer> seen = new HashSet<Renderer>();
 		internal static bool building, endOfFrame;
-		static int orderCounter;
 
 		internal class Invocation { public MonoBehaviour owner; public string method; public float next, rate; }
-
-		internal static int NextOrder() { return orderCounter++; }
 
 		/// <summary>Forgets everything: a new run of the program.</summary>
 		public static void Reset()
@@ -74,7 +71,7 @@ namespace UnityEngine
 		{
 			if (!additive)
 			{
-				foreach (var go in objects.Where(o => o.transform.parentField == null).ToList()) DestroyNow(go);
+				foreach (var go in Roots()) DestroyNow(go);
 				Time.LevelLoaded();
 			}
 			int first = objects.Count;
@@ -124,18 +121,22 @@ namespace UnityEngine
 			Time.Advance(FrameTime);
 			AdvanceLoads();
 			RunStarts();
-			foreach (var b in behaviours.ToArray())
-				if (b.live && b.started && !b.destroyed) Call(b, "Update");
+			CallStarted("Update");
 			RunInvokes();
 			ResumeCoroutines(false);
-			foreach (var b in behaviours.ToArray())
-				if (b.live && b.started && !b.destroyed) Call(b, "LateUpdate");
+			CallStarted("LateUpdate");
 			UpdateVisibility();
 			endOfFrame = true;
 			ResumeCoroutines(true);
 			endOfFrame = false;
 			FlushDestroys();
 			Input.EndFrame();
+		}
+
+		static void CallStarted(string method)
+		{
+			foreach (var b in behaviours.ToArray())
+				if (b.live && b.started && !b.destroyed) Call(b, method);
 		}
 
 		public static void Run(float seconds)
@@ -247,11 +248,6 @@ namespace UnityEngine
 				Call(b, "OnDisable");
 			}
 			coroutines.RemoveAll(c => c.owner.gameObject == go);
-		}
-
-		internal static void Activate(GameObject go)
-		{
-			if (go.activeInHierarchy) Wake(go);
 		}
 
 		internal static void ActiveChanged(GameObject go, bool before)

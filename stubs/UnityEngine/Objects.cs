@@ -65,7 +65,7 @@ namespace UnityEngine
 				copy.name = go.name + "(Clone)";
 			}
 			finally { Engine.building = wasBuilding; }
-			if (!wasBuilding) Engine.Activate(copy);
+			if (!wasBuilding && copy.activeInHierarchy) Engine.Wake(copy);
 			return original is GameObject ? copy : map[original];
 		}
 
@@ -126,7 +126,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfField = true;
-		internal int order;
 		string _name;
 
 		public GameObject() : this("New Game Object") { }
@@ -134,7 +133,6 @@ namespace UnityEngine
 		public GameObject(string name)
 		{
 			_name = name;
-			order = Engine.NextOrder();
 			var t = new Transform();
 			t.gameObject = this;
 			components.Add(t);
