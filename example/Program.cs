@@ -189,6 +189,8 @@ public sealed class Player
 			var r = go.GetComponent<Renderer>();
 			if (r != null && r.enabled && Sees(cam, r.bounds.center)) output.WriteLine("part " + go.name + ": " + r.sharedMaterial.shader.name + " " + r.sharedMaterial.color);
 			if (!OnScreen(t)) continue;
+			var animation = go.GetComponent<Animation>();
+			if (animation != null && animation.played != null) output.WriteLine("animation " + UIPath(t) + ": " + animation.played);
 			foreach (var c in go.GetComponents<MonoBehaviour>())
 			{
 				string shown = Shown(c);

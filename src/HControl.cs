@@ -484,6 +484,7 @@ public class HControl : MonoBehaviour
 		targetGroup = null;
 		currentHState = hState.objects;
 		currentHMode = hMode.loadSystem;
+		query = "Search...";
 	}
 
 	private void OnSearchQuery(string q)

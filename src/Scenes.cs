@@ -243,7 +243,7 @@ public static class Scenes
 		exitControl.YES = Child(exitDialog, "YES");
 		exitControl.NO = Child(exitDialog, "NO");
 		exitControl.RATE = Child(exitDialog, "RATE");
-		GameObject supportDialog = Obj("SupportFreeAppDialog", dialogs, -1000, 0);
+		GameObject supportDialog = Obj("SupportFreeAppDialog", dialogs, -1000, 0, false);
 		Label(supportDialog, "Text", "Enjoying the free version? Support it by getting the Pro one!", 0, 40);
 		Button(supportDialog, "YES", "Button", -50, -40, "YES");
 		Button(supportDialog, "NO", "Button", 50, -40, "NO");
@@ -341,7 +341,8 @@ public static class Scenes
 		regionSlider.AddComponent<RegionSlider>().slider = regionSliderValue;
 		Button(tools, "Exit", "Exit", 450, 0).AddComponent<ExitApp>().exitDialog = exitDialog;
 		Button(tools, "Help", "Help", 400, 0).AddComponent<Tooltip>();
-		Button(tools, "X", "Button", -450, 40, "X").AddComponent<X>().testGroup1 = testModel;
+		X x = Button(tools, "X", "Button", -450, 40, "X").AddComponent<X>();
+		Messenger.AddListener("NewSystemLoaded", () => { if (x != null && x.testGroup1 == null) x.testGroup1 = GameObject.Find("Skull"); });
 		Button(tools, "load", "Button", -350, 40, "Muscular").AddComponent<load>();
 		Button(tools, "load1", "Button", -250, 40, "Skeletal").AddComponent<load1>();
 		Button(tools, "load2", "Button", -150, 40, "Transparent").AddComponent<load2>().Root = testModel;

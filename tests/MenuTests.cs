@@ -6,19 +6,14 @@ using Xunit;
 /// <summary>The menu, the player's name, the editor tools and the small scripts.</summary>
 public class MenuTests
 {
-	static bool Playing(string name) { return GameObject.Find(name).animation.isPlaying; }
-
 	[Fact]
 	public void Menu_buttons_turn_the_panels_and_Back_returns() => Fresh.Run(() =>
 	{
 		var run = new Run("Menu");
-		UICamera.Click(GameObject.Find("Scores"));
-		Assert.True(Playing("MainPanelHolder") && Playing("ScoresHolder"));
-		Assert.False(Playing("OptionsHolder") || Playing("HelpHolder"));
-		run.Do("wait 1");
-		UICamera.Click(System.Array.Find(GameObject.Find("ScoresPanel").GetComponentsInChildren<Transform>(), t => t.name == "Back").gameObject);
-		Assert.True(Playing("MainPanelHolder") && Playing("ScoresHolder"));
-		Assert.False(Playing("OptionsHolder") || Playing("HelpHolder"));
+		string look = run.Do("click MainPanel/Options", "look");
+		Assert.Equal(new[] { "animation MainPanelHolder: MenuRotateHide", "animation OptionsHolder: MenuRotateShow" }, Run.Lines(look, "animation"));
+		look = run.Do("click OptionsPanel/Back", "look");
+		Assert.Equal(new[] { "animation MainPanelHolder: MenuRotateShow", "animation OptionsHolder: MenuRotateHide" }, Run.Lines(look, "animation"));
 	});
 
 	[Fact]
@@ -28,14 +23,18 @@ public class MenuTests
 		Fresh.Run(p =>
 		{
 			var run = new Run("--prefs", p, "Menu");
-			run.Do("choose Graphics = Fastest", "choose Difficulty = Hard", "click Sounds", "quit");
+			Assert.Equal("True", PlayerPrefs.GetString("Sounds Enabled"));
+			run.Do("choose Graphics = Fastest", "choose Difficulty = Hard", "quit");
 		}, prefs);
 		Fresh.Run(p =>
 		{
-			var look = new Run("--prefs", p, "Menu").Look();
+			var run = new Run("--prefs", p, "Menu");
+			var look = run.Look();
 			Assert.Contains("popup OptionsHolder/OptionsPanel/Graphics: Fastest", look);
 			Assert.Contains("popup OptionsHolder/OptionsPanel/Difficulty: Hard", look);
-			Assert.Contains("checkbox OptionsHolder/OptionsPanel/Sounds: off", look);
+			Assert.Contains("checkbox OptionsHolder/OptionsPanel/Sounds: on", look);
+			run.Do("click Sounds");
+			Assert.Equal("False", PlayerPrefs.GetString("Sounds Enabled"));
 		}, prefs);
 	}
 

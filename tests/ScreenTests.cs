@@ -33,9 +33,8 @@ public class ScreenTests
 		Fresh.Run(p =>
 		{
 			var run = new Run("--prefs", p, "Main");
-			run.Do("wait 2");
+			Assert.Contains("checkbox TabPanel/Panel/Settings/ShowOnStart: off", run.Do("wait 2", "click TabButtons/3$Settings", "look"));
 			Assert.Null(F("InfoWindow"));
-			Assert.True(Both(false));
 			run.Do("click Settings/ShowOnStart");
 			Assert.True(Both(true));
 			Assert.Contains("ShowControlsOnStart\t1", File.ReadAllText(p));
@@ -191,10 +190,10 @@ public class ScreenTests
 	});
 
 	[Theory]
-	[InlineData("WindowsPlayer 1024x768 False 0.6 384 70 mouse_icons/Mouse False False 2 True 0 0.25 0.25")]
-	[InlineData("NaCl 1280x800 True 1 400 70 mouse_icons/Mouse False True 0.0002 False -270 -0.02 0.01")]
-	[InlineData("Android 800x600 False 0.6 300 0 touch_icons/Touch True False 2 True 0 0.25 0.25")]
-	[InlineData("WindowsWebPlayer 1024x768 False 0.6 384 70 mouse_icons/Mouse True False 2 True 0 0.25 0.25")]
+	[InlineData("WindowsPlayer 1024x768 False 0.6 384 70 mouse_icons/Mouse False False False 2 True 0 0.25 0.25")]
+	[InlineData("NaCl 1280x800 True 1 400 70 mouse_icons/Mouse False False True 0.0002 False -270 -0.02 0.01")]
+	[InlineData("Android 800x600 False 0.6 300 0 touch_icons/Touch True False False 2 True 0 0.25 0.25")]
+	[InlineData("WindowsWebPlayer 1024x768 False 0.6 384 70 mouse_icons/Mouse True False False 2 True 0 0.25 0.25")]
 	public void Screen_size_and_build_type_adjust_the_start(string data) => Fresh.Run(d =>
 	{
 		var p = d.Split(' ');
@@ -203,7 +202,7 @@ public class ScreenTests
 		var tools = F("ToolsPanel");
 		var icons = F("TabPanel").GetComponentInChildren<controlIcons>();
 		string seen = System.FormattableString.Invariant($"{p[0]} {p[1]} {F("BlackBorder") != null} {F("Background").GetComponent<UISprite>().color.a} {F("Top").transform.localPosition.y} {
-			F("ObjectName").transform.localPosition.x} {icons.GetComponent<UISprite>().spriteName}/{icons.groupHelpLabel.text.Split(' ')[0]} {F("SupportFreeApp") != null} {F("NoticeText") != null} {
+			F("ObjectName").transform.localPosition.x} {icons.GetComponent<UISprite>().spriteName}/{icons.groupHelpLabel.text.Split(' ')[0]} {F("SupportFreeApp") != null} {F("SupportFreeAppDialog") != null} {F("NoticeText") != null} {
 			Camera.main.GetComponent<TBDragOrbit>().pinchZoomSensitivity} {tools.GetComponentInChildren<ExitApp>() != null} {tools.GetComponentInChildren<ToolsBackgroundFix>().transform.localPosition.y} {
 			F("HierarchyTab").GetComponentInChildren<UIDraggablePanel>().scrollWheelFactor} {F("DataPanel").GetComponent<UIDraggablePanel>().scrollWheelFactor}");
 		Assert.Equal(d, seen);

@@ -172,12 +172,14 @@ public class SelectionTests
 	});
 
 	[Fact]
-	public void X_hides_the_test_group_and_load2_makes_the_selection_transparent() => Fresh.Run(() =>
+	public void X_hides_the_skull_and_load2_makes_the_selection_transparent() => Fresh.Run(() =>
 	{
 		var run = Viewer();
-		Assert.Equal(2, Run.Lines(run.Do("click ToolsButton", "click X"), "Group state").Length);
-		Assert.All(Go("Test Model").GetComponentsInChildren<Renderer>(), r => Assert.False(r.enabled));
-		Assert.Equal(2, Go("Test Part 1").layer);
+		var skull = Go("Skull").GetComponentsInChildren<Renderer>();
+		Assert.Equal(new[] { "Group state: Solid", "Group state (after making them transparent): Hidden" }, Run.Lines(run.Do("click ToolsButton", "click X"), "Group state"));
+		Assert.All(skull, r => Is(r.gameObject, OState.Hidden, "Diffuse"));
+		run.Do("click ResetButton");
+		Assert.All(skull, r => Is(r.gameObject, OState.Solid, "Diffuse"));
 		run.Do("tap Cranium", "click load2");
 		Is(Go("Cranium"), OState.Transparent, "Transparent/Diffuse");
 	});

@@ -8,13 +8,11 @@ public class WiringTests
 	public void Reset_puts_both_search_fields_back_to_their_placeholder() => Fresh.Run(() =>
 	{
 		var run = new Run("Main");
-		run.Do("click _1$Skeletal System/HLabel", "click _0$Search/Input", "click Search/Input");
-		var hierarchySearch = GameObject.Find("_0$Search").GetComponentInChildren<UIInput>();
+		run.Do("click _1$Skeletal System/HLabel", "click _0$Search/Input", "type Fem", "click Search/Input");
 		var panelSearch = GameObject.Find("Search").GetComponentInChildren<UIInput>();
-		Assert.Equal("", hierarchySearch.text);
 		Assert.Equal("", panelSearch.text);
-		UICamera.Click(GameObject.Find("ResetButton"));
-		Assert.Equal("Search...", hierarchySearch.text);
+		run.Do("click ResetButton", "tap Mandible");
+		Assert.Equal("Search...", GameObject.Find("_0$Search").GetComponentInChildren<UIInput>().text);
 		Assert.Equal("Type here...", panelSearch.text);
 	});
 

@@ -113,8 +113,8 @@ public class UIEventListener : MonoBehaviour
 	}
 }
 
-/// <summary>A click toggles it; each change sends OnActivate with the new state. startsChecked is
-/// applied at its first frame unless isChecked was set before.</summary>
+/// <summary>A click toggles it; each change sends OnActivate with the new state. Until isChecked
+/// is set it reads startsChecked, which is applied at its first frame.</summary>
 public class UICheckbox : MonoBehaviour
 {
 	public bool startsChecked = true;
@@ -123,7 +123,7 @@ public class UICheckbox : MonoBehaviour
 
 	public bool isChecked
 	{
-		get { return mChecked; }
+		get { return mSet ? mChecked : startsChecked; }
 		set
 		{
 			mSet = true;

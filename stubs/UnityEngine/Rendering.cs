@@ -114,10 +114,14 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return Time.time < end; } }
 
+		/// <summary>The name of the last clip played, or null.</summary>
+		public string played { get; private set; }
+
 		public bool Play(string clip)
 		{
 			if (!gameObject.activeInHierarchy) return false;
 			end = Time.time + ClipLength;
+			played = clip;
 			return true;
 		}
 	}
