@@ -18,7 +18,6 @@ public sealed class Player
 	public Player(string[] args, TextWriter output)
 	{
 		this.output = output;
-		Engine.Reset();
 		Engine.Out = output;
 		Engine.SetPrefsPath("player.prefs");
 		string level = null;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Callback delegate types taking zero to three typed arguments, plus a two-value MessengerMode
 /// enum.
@@ -19,7 +21,7 @@ public enum MessengerMode
 /// </summary>
 public static class Messenger
 {
-	static readonly System.Collections.Generic.Dictionary<string, Callback> table = new System.Collections.Generic.Dictionary<string, Callback>();
+	static readonly Dictionary<string, Callback> table = new Dictionary<string, Callback>();
 
 	public static void AddListener(string eventType, Callback handler)
 	{
@@ -44,7 +46,7 @@ public static class Messenger
 /// <summary>Named broadcasts with one argument.</summary>
 public static class Messenger<T>
 {
-	static readonly System.Collections.Generic.Dictionary<string, Callback<T>> table = new System.Collections.Generic.Dictionary<string, Callback<T>>();
+	static readonly Dictionary<string, Callback<T>> table = new Dictionary<string, Callback<T>>();
 
 	public static void AddListener(string eventType, Callback<T> handler)
 	{
@@ -69,7 +71,7 @@ public static class Messenger<T>
 /// <summary>Named broadcasts with two arguments.</summary>
 public static class Messenger<T, U>
 {
-	static readonly System.Collections.Generic.Dictionary<string, Callback<T, U>> table = new System.Collections.Generic.Dictionary<string, Callback<T, U>>();
+	static readonly Dictionary<string, Callback<T, U>> table = new Dictionary<string, Callback<T, U>>();
 
 	public static void AddListener(string eventType, Callback<T, U> handler)
 	{

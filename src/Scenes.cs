@@ -148,8 +148,6 @@ public static class Scenes
 
 		GameObject target = Obj("Camera Target");
 		target.transform.position = new Vector3(0, 3.4f, 0);
-		GameObject targetReset = Obj("Camera Target Reset");
-		targetReset.transform.position = target.transform.position;
 		GameObject mainCamera = Obj("Main Camera");
 		mainCamera.tag = "MainCamera";
 		mainCamera.AddComponent<Camera>();
@@ -158,7 +156,6 @@ public static class Scenes
 		orbit.initialDistance = 12;
 		CameraControlller cameraControl = mainCamera.AddComponent<CameraControlller>();
 		cameraControl.CameraTarget = target;
-		cameraControl.CameraTargetReset = targetReset;
 		cameraControl.Orbit = orbit;
 
 		Obj("FingerGestures").AddComponent<FingerGestures>();
@@ -187,7 +184,6 @@ public static class Scenes
 		// Prefabs: templates under an inactive holder.
 		GameObject prefabs = Obj("Prefabs", null, 0, 0, false);
 		UIAtlas atlas = Obj("Atlas", prefabs).AddComponent<UIAtlas>();
-		UIFont font = Obj("Font", prefabs).AddComponent<UIFont>();
 		GameObject groupElement = Element(prefabs, "GroupElement");
 		GameObject objectElement = Element(prefabs, "ObjectElement");
 		GameObject groupElementDesktop = Element(prefabs, "GroupElement_Desktop");
@@ -211,8 +207,6 @@ public static class Scenes
 		GameObject anchor = UI(out uiCamera);
 		GameObject uiRoot = GameObject.Find("UI Root (2D)");
 		ResolutionSwitchController resolutionSwitch = uiRoot.AddComponent<ResolutionSwitchController>();
-		resolutionSwitch.ReferenceAtlas = atlas;
-		resolutionSwitch.ReferenceFont = font;
 
 		GameObject background = Obj("Background", anchor);
 		ResolutionCheckForTransparency transparency = background.AddComponent<ResolutionCheckForTransparency>();
@@ -302,11 +296,7 @@ public static class Scenes
 		GUIToolsControl toolsControl = Obj("ToolsControl", anchor).AddComponent<GUIToolsControl>();
 		toolsControl.toggleButton = toolsButton;
 		toolsControl.iconSprite = toolsButton.GetComponent<UISprite>();
-		toolsControl.atlas = atlas;
-		toolsControl.panel = toolsUIPanel;
 		toolsControl.toolsPanel = tools;
-		toolsControl.objectNameLabel = objectNameLabel.gameObject;
-		toolsControl.objectHoverNameLabel = hoverNameLabel.gameObject;
 		Button(tools, "CycleStates", "CycleStates", -450, 0).AddComponent<CycleStates>();
 		GameObject hideTool = Button(tools, "HideTool", "SelectObject", -400, 0);
 		hideTool.AddComponent<HideObjectTool>().icon = hideTool.GetComponent<UISprite>();
@@ -345,7 +335,7 @@ public static class Scenes
 		Messenger.AddListener("NewSystemLoaded", () => { if (x != null && x.testGroup1 == null) x.testGroup1 = GameObject.Find("Skull"); });
 		Button(tools, "load", "Button", -350, 40, "Muscular").AddComponent<load>();
 		Button(tools, "load1", "Button", -250, 40, "Skeletal").AddComponent<load1>();
-		Button(tools, "load2", "Button", -150, 40, "Transparent").AddComponent<load2>().Root = testModel;
+		Button(tools, "load2", "Button", -150, 40, "Transparent").AddComponent<load2>();
 		GameObject tooltip = Obj("Tooltip", anchor, 300, -300);
 		tooltip.AddComponent<UITooltip>().text = Label(tooltip, "Label", "");
 
@@ -369,13 +359,10 @@ public static class Scenes
 		hierarchyPanel.AddComponent<DragPanelScrollFix>();
 		GameObject elementsGrid = Obj("ElementsGrid", hierarchyPanel);
 		UIGrid hierarchyGrid = elementsGrid.AddComponent<UIGrid>();
-		UITable hierarchyTable = hierarchyPanel.AddComponent<UITable>();
 		hierarchyTab.AddComponent<RefreshGrid>().grid = hierarchyGrid;
 		HControl hControl = Obj("HierarchyControl", sidepanel).AddComponent<HControl>();
 		hControl.grid = elementsGrid;
-		hControl.panel = hierarchyPanel;
 		hControl.hierarchyGrid = hierarchyGrid;
-		hControl.mainTable = hierarchyTable;
 		hControl.draggablePanel = hierarchyDrag;
 		hControl.GroupElement = groupElement;
 		hControl.ObjectElement = objectElement;
@@ -389,15 +376,10 @@ public static class Scenes
 		GameObject dataTabTable = Obj("Table", dataTabPanel);
 		DataTabControl dataTabControl = dataTab.AddComponent<DataTabControl>();
 		dataTabControl.dataLabel = Label(dataTabTable, "Data", "");
-		dataTabControl.viewsTween = Obj("ViewsTween", dataTabTable);
 		dataTabControl.table = dataTabTable.AddComponent<UITable>();
 		dataTabControl.Table = dataTabTable;
-		dataTabControl.viewsTable = Obj("Views", dataTabTable).AddComponent<UITable>();
 		dataTabControl.dataPanel = dataTabDrag;
 		dataTabControl.dataPath = "Data";
-		dataTabControl.dataViewsPrefabPath = "DataViews";
-		dataTabControl.dataViewsPrefabs = new[] { skullView, heartView };
-		dataTabControl.dataViewPrefabs = dataViews;
 		GameObject helpTab = Obj("HelpTab", sidepanel, 0, 0, false);
 		helpTab.AddComponent<HelpTabControl>();
 		Label(helpTab, "Text", "Tap a part to select it, double-tap to focus on it.", 0, 200);
@@ -425,11 +407,9 @@ public static class Scenes
 		tabControl.TabPanels = tabs.Select(t => Obj(t, panel)).ToArray();
 		tabControl.Panel = panel;
 		tabControl.TabButtons = tabButtons;
-		tabControl.helpInfo = infoWindow;
-		tabControl.atlas = atlas;
 		GameObject swipeArea = Obj("SwipeArea", anchor, 412, 0);
 		swipeArea.AddComponent<BoxCollider>().size = new Vector3(200, 768, 1);
-		swipeArea.AddComponent<PanelToggle>().TabPanel = tabControl;
+		swipeArea.AddComponent<PanelToggle>();
 
 		GameObject hierarchy = tabControl.TabPanels[0];
 		GameObject mainTable = Obj("MainTable", hierarchy, 100, 250);
@@ -479,9 +459,7 @@ public static class Scenes
 		assistedCameraToggle.Orbit = orbit;
 		assistedCameraToggle.checkbox = assistedToggle;
 		GameObject fullscreen = Button(settings, "Fullscreen", "Fullscreen", 0, 160, "Fullscreen");
-		FullscreenToggle fullscreenToggle = fullscreen.AddComponent<FullscreenToggle>();
-		fullscreenToggle.fullscreenButton = fullscreen;
-		fullscreenToggle.ExitFullscreenButton = exitFullscreen;
+		fullscreen.AddComponent<FullscreenToggle>();
 		Checkbox(settings, "ShowOnStart", 0, 120, "Show controls on start", true).gameObject.AddComponent<ShowOnStart>();
 		Button(settings, "ResetClip", "Button", 0, 80, "Reset clipping").AddComponent<ResetClip>();
 		settings.AddComponent<AdjustMouseScroll>().draggablePanel = dataPanel;
@@ -521,12 +499,9 @@ public static class Scenes
 		OLoad loader = game.AddComponent<OLoad>();
 		loader.goProDialog = goPro;
 		loader.systemsCountLoadWarning = warning;
-		loader.progressBarHolder = dynamic;
 		OSelection selection = game.AddComponent<OSelection>();
 		selection.sglClickDuration = 0.3f;
 		selection.cameraTarget = target;
-		selection.maxRadius = 6;
-		selection.minRadius = 0.5f;
 		game.AddComponent<OMarker>();
 		game.AddComponent<OReset>();
 		game.AddComponent<OHover>();

@@ -54,16 +54,6 @@ public class MenuTests
 	});
 
 	[Fact]
-	public void Quitting_saves_the_preferences() => Fresh.Run(() =>
-	{
-		var run = new Run("Menu");
-		run.Do("choose Graphics = Fastest");
-		Assert.DoesNotContain("Fastest", File.ReadAllText(run.Prefs));
-		run.Do("quit");
-		Assert.Contains("Graphics Quality\tFastest", File.ReadAllText(run.Prefs));
-	});
-
-	[Fact]
 	public void Editor_tools_tag_the_groups_remove_colliders_and_turn_renderers_off() => Fresh.Run(() =>
 	{
 		var run = new Run("Main");

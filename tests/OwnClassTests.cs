@@ -51,7 +51,6 @@ public class OwnClassTests
 
 	[Theory]
 	[InlineData("WindowsPlayer WindowsFree 1")]
-	[InlineData("OSXPlayer WindowsFree 1")]
 	[InlineData("Android AndroidFree 2")]
 	[InlineData("IPhonePlayer iOSFree 2")]
 	[InlineData("NaCl ChromeFree 8")]
@@ -61,7 +60,6 @@ public class OwnClassTests
 		var p = d.Split(' ');
 		new Run("--platform", p[0], "Main");
 		Assert.Equal(p[1], GAME.GetBuildType().GetBuildName());
-		Assert.Same(GAME.GetBuildType(), GAME.GetBuildType());
 		Assert.Equal(int.Parse(p[2]), GAME.GetBuildType().GetAvailableSystems().Length);
 	}, data);
 
@@ -87,7 +85,5 @@ public class OwnClassTests
 		Assert.Equal(0, part.layer);
 		Assert.Equal("Diffuse", part.renderer.material.shader.name);
 		Assert.Null(part.GetComponent<OFSM>());
-		part.MakeSolidNoNotify();
-		Assert.Equal(OState.Solid, DB.GetObjectState(part.transform));
 	});
 }

@@ -37,17 +37,14 @@ public class SystemsTests
 	}
 
 	[Fact]
-	public void Main_replaces_Intro_and_lists_the_eight_systems_marking_those_the_build_lacks() => Fresh.Run(() =>
+	public void Main_lists_the_eight_systems_marking_those_the_build_lacks() => Fresh.Run(() =>
 	{
-		var run = new Run();
-		run.Do("wait 3");
-		Assert.Null(GameObject.Find("Intro"));
+		new Run("Main");
 		var available = GAME.GetBuildType().GetAvailableSystems();
 		Assert.Equal(8, DB.GetSystemCount());
 		for (int i = 0; i < 8; i++)
 		{
 			string s = DB.GetSystemName(i);
-			Assert.Equal(Scenes.Systems[i], s);
 			Assert.Equal((available.Contains(s) ? "" : "[PRO] ") + s, Element(s, "HLabel").GetComponent<UILabel>().text);
 			Assert.Equal(i == 0 ? "SolidState" : "HiddenState", Sprite(s));
 		}

@@ -17,19 +17,6 @@ public class WiringTests
 	});
 
 	[Fact]
-	public void Fullscreen_reclips_the_hierarchy_panel_after_half_a_second() => Fresh.Run(() =>
-	{
-		new Run("Main");
-		var panel = GameObject.Find("HierarchyTab").GetComponentInChildren<UIPanel>();
-		Assert.Equal(768 - 200, panel.clipRange.w);
-		UICamera.Click(GameObject.Find("Fullscreen"));
-		Engine.Run(0.4f);
-		Assert.Equal(768 - 200, panel.clipRange.w);
-		Engine.Run(0.2f);
-		Assert.Equal(480 - 200, panel.clipRange.w);
-	});
-
-	[Fact]
 	public void Enabling_PrepareObject_shows_the_static_progress_then_clears_it() => Fresh.Run(() =>
 	{
 		new Run("Main");

@@ -172,18 +172,13 @@ public class UIInput : MonoBehaviour
 	public UILabel label;
 	[SerializeField] string mText = "";
 
-	void Awake()
-	{
-		if (label == null) label = GetComponentInChildren<UILabel>();
-	}
-
 	public string text
 	{
 		get { return mText; }
 		set
 		{
 			mText = value ?? "";
-			if (label != null) label.text = mText;
+			label.text = mText;
 		}
 	}
 

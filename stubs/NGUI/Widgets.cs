@@ -53,14 +53,17 @@ public class UIGrid : MonoBehaviour
 {
 	public float cellHeight = 30f;
 
-	public void Reposition()
+	public void Reposition() { Stack(transform, child => cellHeight); }
+
+	/// <summary>Places the active children one under another, each as tall as height says.</summary>
+	internal static void Stack(Transform parent, System.Func<Transform, float> height)
 	{
 		float y = 0;
-		foreach (Transform child in transform)
+		foreach (Transform child in parent)
 		{
 			if (!child.gameObject.activeSelf) continue;
 			child.localPosition = new Vector3(0, y, 0);
-			y -= cellHeight;
+			y -= height(child);
 		}
 	}
 }
@@ -72,15 +75,12 @@ public class UITable : MonoBehaviour
 
 	public void Reposition()
 	{
-		float y = 0;
-		foreach (Transform child in transform)
+		UIGrid.Stack(transform, child =>
 		{
-			if (!child.gameObject.activeSelf) continue;
-			child.localPosition = new Vector3(0, y, 0);
 			int rows = 0;
 			foreach (Transform row in child) if (row.gameObject.activeSelf) rows++;
-			y -= rowHeight * Mathf.Max(1, rows);
-		}
+			return rowHeight * Mathf.Max(1, rows);
+		});
 	}
 }
 
@@ -94,6 +94,6 @@ public class UITooltip : MonoBehaviour
 
 	public static void ShowText(string tooltipText)
 	{
-		if (instance != null) instance.text.text = tooltipText;
+		instance.text.text = tooltipText;
 	}
 }

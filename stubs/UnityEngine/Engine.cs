@@ -33,19 +33,6 @@ namespace UnityEngine
 
 		internal class Invocation { public MonoBehaviour owner; public string method; public float next, rate; }
 
-		/// <summary>Forgets everything: a new run of the program.</summary>
-		public static void Reset()
-		{
-			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
-			pendingDestroys.Clear(); loads.Clear(); levels.Clear(); seen.Clear();
-			building = endOfFrame = QuitRequested = false;
-			Time.Reset();
-			Screen.Reset();
-			Input.Reset();
-			Application.platform = RuntimePlatform.WindowsPlayer;
-			PlayerPrefs.Reset();
-		}
-
 		public static void RegisterLevel(string name, Action build) { levels[name] = build; }
 
 		/// <summary>The objects at the top of the scene, in the order they were made.</summary>

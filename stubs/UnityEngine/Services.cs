@@ -73,7 +73,6 @@ namespace UnityEngine
 			fullScreen = full;
 		}
 
-		internal static void Reset() { SetResolution(1024, 768, false); }
 	}
 
 	public static class Input
@@ -92,7 +91,6 @@ namespace UnityEngine
 		}
 
 		internal static void EndFrame() { pressed = released = false; }
-		internal static void Reset() { down = pressed = released = false; mousePosition = Vector3.zero; }
 	}
 
 	/// <summary>Simulated: every frame is Engine.FrameTime long.</summary>
@@ -108,7 +106,6 @@ namespace UnityEngine
 		/// <summary>Counted in frames, so that the clock does not drift.</summary>
 		internal static void Advance(float dt) { deltaTime = dt; frameCount++; time = (float)(frameCount * (double)dt); }
 		internal static void LevelLoaded() { levelStart = time; }
-		internal static void Reset() { deltaTime = time = levelStart = 0; frameCount = 0; }
 	}
 
 	public static class Debug
@@ -168,7 +165,6 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
-		internal static void Reset() { values = null; }
 	}
 
 	public class TextAsset : Object
