@@ -224,5 +224,4 @@ public static class NGUITools
 		if (state) foreach (Transform child in go.GetComponentsInChildren<Transform>(true)) child.gameObject.SetActive(true);
 		else go.SetActive(false);
 	}
-
 }

@@ -228,12 +228,7 @@ namespace UnityEngine
 		static void Sleep(GameObject go)
 		{
 			foreach (var child in go.transform.children.ToArray()) Sleep(child.gameObject);
-			foreach (var b in go.components.OfType<MonoBehaviour>().ToArray())
-			{
-				if (!b.live) continue;
-				b.live = false;
-				Call(b, "OnDisable");
-			}
+			foreach (var b in go.components.OfType<MonoBehaviour>().ToArray()) Disable(b);
 			coroutines.RemoveAll(c => c.owner.gameObject == go);
 		}
 
@@ -249,7 +244,14 @@ namespace UnityEngine
 		{
 			if (building || !b.gameObject.activeInHierarchy) return;
 			if (b.enabledField) WakeOne(b);
-			else if (b.live) { b.live = false; Call(b, "OnDisable"); }
+			else Disable(b);
+		}
+
+		static void Disable(MonoBehaviour b)
+		{
+			if (!b.live) return;
+			b.live = false;
+			Call(b, "OnDisable");
 		}
 
 		static void FlushDestroys()
@@ -272,33 +274,30 @@ namespace UnityEngine
 				return;
 			}
 			var c = (Component)o;
-			if (c is MonoBehaviour b)
-			{
-				if (b.live) { b.live = false; Call(b, "OnDisable"); }
-				if (b.awoken) Call(b, "OnDestroy");
-				StopCoroutines(b);
-				behaviours.Remove(b);
-			}
+			if (c is MonoBehaviour b) Disable(b);
+			Dismantle(c);
 			c.gameObject.components.Remove(c);
-			c.destroyed = true;
 		}
 
 		static void Demolish(GameObject go)
 		{
 			foreach (var child in go.transform.children.ToArray()) Demolish(child.gameObject);
-			foreach (var c in go.components.ToArray())
-			{
-				if (c is MonoBehaviour b)
-				{
-					if (b.awoken) Call(b, "OnDestroy");
-					behaviours.Remove(b);
-					StopCoroutines(b);
-				}
-				if (c is Renderer r) seen.Remove(r);
-				c.destroyed = true;
-			}
+			foreach (var c in go.components.ToArray()) Dismantle(c);
 			go.destroyed = true;
 			objects.Remove(go);
+		}
+
+		/// <summary>OnDestroy for a script that woke; the engine forgets the component.</summary>
+		static void Dismantle(Component c)
+		{
+			if (c is MonoBehaviour b)
+			{
+				if (b.awoken) Call(b, "OnDestroy");
+				behaviours.Remove(b);
+				StopCoroutines(b);
+			}
+			if (c is Renderer r) seen.Remove(r);
+			c.destroyed = true;
 		}
 
 		/// <summary>Public and [SerializeField] lists, arrays, strings and serializable classes are

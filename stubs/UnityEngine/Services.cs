@@ -72,7 +72,6 @@ namespace UnityEngine
 			height = h;
 			fullScreen = full;
 		}
-
 	}
 
 	public static class Input
@@ -164,7 +163,6 @@ namespace UnityEngine
 			}
 			return sb.ToString();
 		}
-
 	}
 
 	public class TextAsset : Object
