@@ -187,10 +187,8 @@ public sealed class Player
 			var go = t.gameObject;
 			var r = go.GetComponent<Renderer>();
 			if (r != null && r.enabled && Sees(cam, r.bounds.center)) output.WriteLine("part " + go.name + ": " + r.sharedMaterial.shader.name + " " + r.sharedMaterial.color);
-			if (!OnScreen(t)) continue;
-			var animation = go.GetComponent<Animation>();
-			if (animation != null && animation.played != null) output.WriteLine("animation " + UIPath(t) + ": " + animation.played);
-			foreach (var c in go.GetComponents<MonoBehaviour>())
+			if (!Sees(UICamera.FindCamera(go), t.position)) continue;
+			foreach (var c in go.GetComponents<Behaviour>())
 			{
 				string shown = Shown(c);
 				if (shown != null) output.WriteLine(shown.Replace("\n", "\\n"));
@@ -198,9 +196,10 @@ public sealed class Player
 		}
 	}
 
-	static string Shown(MonoBehaviour c)
+	static string Shown(Behaviour c)
 	{
 		string path = UIPath(c.transform);
+		if (c is Animation animation) return animation.played == null ? null : "animation " + path + ": " + animation.played;
 		string tint = c is UIWidget w && w.color != Color.white ? " " + w.color : "";
 		if (c is UILabel label) return "label " + path + ": " + label.text + tint;
 		if (c is UISprite sprite) return "sprite " + path + ": " + sprite.spriteName + tint;
@@ -215,17 +214,6 @@ public sealed class Player
 		var names = new List<string>();
 		for (; t != null && t.name != "Anchor" && t.name != "UI Root (2D)"; t = t.parent) names.Insert(0, t.name);
 		return string.Join("/", names);
-	}
-
-	/// <summary>Whether the camera that draws a widget places it inside the screen.</summary>
-	static bool OnScreen(Transform t)
-	{
-		for (var up = t; up != null; up = up.parent)
-		{
-			var cam = up.GetComponentInChildren<Camera>();
-			if (cam != null) return Sees(cam, t.position);
-		}
-		return false;
 	}
 
 	static bool Sees(Camera cam, Vector3 point)

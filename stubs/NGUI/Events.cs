@@ -79,7 +79,7 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>The camera that draws the object: the nearest one above it.</summary>
-	static Camera FindCamera(GameObject go)
+	public static Camera FindCamera(GameObject go)
 	{
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
