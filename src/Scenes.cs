@@ -205,8 +205,7 @@ public static class Scenes
 
 		Camera uiCamera;
 		GameObject anchor = UI(out uiCamera);
-		GameObject uiRoot = GameObject.Find("UI Root (2D)");
-		ResolutionSwitchController resolutionSwitch = uiRoot.AddComponent<ResolutionSwitchController>();
+		anchor.transform.parent.gameObject.AddComponent<ResolutionSwitchController>();
 
 		GameObject background = Obj("Background", anchor);
 		ResolutionCheckForTransparency transparency = background.AddComponent<ResolutionCheckForTransparency>();
@@ -352,9 +351,9 @@ public static class Scenes
 		GameObject hierarchyTab = Obj("HierarchyTab", sidepanel);
 		hierarchyTab.AddComponent<HierarchyTabControl>();
 		GameObject hierarchyPanel = Obj("Panel", hierarchyTab, 0, 250);
-		UIDraggablePanel hierarchyDrag = Panel<AdjustClipping>(hierarchyPanel).GetComponent<UIDraggablePanel>();
-		hierarchyPanel.GetComponent<AdjustClipping>().width_clip = 300;
-		hierarchyPanel.GetComponent<AdjustClipping>().height_clip_correction = 200;
+		AdjustClipping clipping = Panel<AdjustClipping>(hierarchyPanel);
+		clipping.width_clip = 300;
+		clipping.height_clip_correction = 200;
 		hierarchyPanel.AddComponent<HierarchyPanelRefresh>();
 		hierarchyPanel.AddComponent<DragPanelScrollFix>();
 		GameObject elementsGrid = Obj("ElementsGrid", hierarchyPanel);
@@ -363,7 +362,7 @@ public static class Scenes
 		HControl hControl = Obj("HierarchyControl", sidepanel).AddComponent<HControl>();
 		hControl.grid = elementsGrid;
 		hControl.hierarchyGrid = hierarchyGrid;
-		hControl.draggablePanel = hierarchyDrag;
+		hControl.draggablePanel = clipping.GetComponent<UIDraggablePanel>();
 		hControl.GroupElement = groupElement;
 		hControl.ObjectElement = objectElement;
 		hControl.SearchElement = searchElement;
