@@ -126,6 +126,7 @@ public class DB : MonoBehaviour
 
     IEnumerator ShowObjectsInRadius(float radius)
     {
+        if (OSelection.currentSelection == null) yield break;
         Collider[] colliders = Physics.OverlapSphere(OSelection.currentSelection.transform.position, radius);
         foreach (Collider c in colliders)
         {
@@ -353,6 +354,8 @@ public class DB : MonoBehaviour
 
 					Color c = GetObjectColor(o.transform);
 					c.a = 1f;
+					SetObjectColor(o.transform, c);
+					o.renderer.material.color = c;
 
 					o.renderer.material.shader = Shader.Find("Diffuse");
 
@@ -390,6 +393,7 @@ public class DB : MonoBehaviour
                     c.a = 0.3f;
 
                     SetObjectColor(o.transform, c);
+                    o.renderer.material.color = c;
                     
                     SetObjectState(o.transform, OState.Transparent);
                 }

@@ -44,5 +44,6 @@ public class ExitFullscreen : MonoBehaviour {
         pos = transform.localPosition;
         pos.x = 2;
         transform.localPosition = pos;
+        NGUITools.SetActive(EXIT_FULLSCREEN, true);
     }
 }

@@ -33,7 +33,8 @@ public class FullscreenToggle : MonoBehaviour {
 		if(!fullscreen)
 		{
 			fullscreen = !fullscreen;
-			Screen.SetResolution(resolutions[0].width,resolutions[0].height,fullscreen);
+			Resolution r = resolutions.Length > 0 ? resolutions[resolutions.Length - 1] : new Resolution { width = Screen.width, height = Screen.height };
+			Screen.SetResolution(r.width,r.height,fullscreen);
 		}
 		else
 		{

@@ -521,6 +521,10 @@ public class HControl : MonoBehaviour
 				continue;
 			}
 			GameObject gameObject = GameObject.Find(ProcessGridElementName(transform.parent.name));
+			if (gameObject == null)
+			{
+				continue;
+			}
 			if (gameObject.renderer)
 			{
 				OState objectState = DB.GetObjectState(gameObject.transform);

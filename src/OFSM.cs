@@ -179,7 +179,7 @@ public class OFSM : MonoBehaviour {
 		{
 			Debug.Log("make this highlighted again");
 			transitionState = OState.Marked;
-			Init (transitionState);
+			currentState = transitionState;
 		}
 		else if(metaTransitionState == OState.None)
 		{

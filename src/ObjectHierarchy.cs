@@ -19,7 +19,7 @@ public class ObjectHierarchy {
 				parent = parent.parent;
 			}
 			
-			Transform[] t = target.parent.GetComponentsInChildren<Transform>();
+			Transform[] t = (target.parent != null ? target.parent : target).GetComponentsInChildren<Transform>();
 			System.Array.Reverse (t);
 			for(int i=0; i< t.Length; i++){
 				if(t[i].parent == target.parent){
@@ -34,7 +34,7 @@ public class ObjectHierarchy {
 					parent = parent.parent;
 				}
 			}else{
-				while(parent.name != lim && !(bool)parent.renderer){
+				while(parent != null && parent.name != lim && !(bool)parent.renderer){
 					list.Add (parent);
 					parent = parent.parent;
 				}

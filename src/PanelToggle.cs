@@ -35,6 +35,6 @@ public class PanelToggle : MonoBehaviour {
 	public Rect BoundsToScreenRect(Bounds bounds){
 		Vector3 cen = NGUICamera.WorldToScreenPoint(new Vector3(bounds.min.x, bounds.max.y, 0f));
 		Vector3 extents = NGUICamera.WorldToScreenPoint(new Vector3(bounds.max.x, bounds.min.y, 0f));
-		return new Rect(cen.x, Screen.height - cen.y, extents.x - cen.x, cen.y - extents.y);
+		return new Rect(cen.x, extents.y, extents.x - cen.x, cen.y - extents.y);
 	}
 }

@@ -150,6 +150,9 @@ public class CameraTests
 		Assert.Equal("Cranium", Shown());
 		run.Do("slide RegionSlider = 1");
 		Assert.Equal(string.Join(", ", Parts), Shown());
+		run.Do("click ResetButton");
+		DB.RadiusChange(0.5f);
+		Assert.DoesNotContain("ERROR", run.Do("wait 0.1"));
 	});
 
 	[Fact]

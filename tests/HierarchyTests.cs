@@ -16,6 +16,8 @@ public class HierarchyTests
 	public void Labels_open_systems_and_groups_select_parts_and_the_root_goes_back() => Fresh.Run(() =>
 	{
 		var run = new Run("Main");
+		Messenger.Broadcast("RecheckStateTextures");
+		Assert.Contains(Grid.Replace("label", "sprite") + "_2$Muscular System/HButton: HiddenState", run.Look());
 		run.Do("click _1$Skeletal System/HLabel", "click _5$Limbs/HLabel");
 		Assert.Equal(new[] { "_1$Default", "_2$Skeletal System", "_3$Limbs", "4$Femur, left", "5$Femur, right", "6$Humerus, left" },
 			Rows(run.Look(), Grid).Select(l => l.Substring(Grid.Length).Split('/')[0]));
@@ -36,6 +38,7 @@ public class HierarchyTests
 		new Run("Main");
 		Assert.Equal("Skeletal System|Skull|Cranium|Mandible", Names(ObjectHierarchy.GetPath(GameObject.Find("Mandible").transform, false)));
 		Assert.Equal("Skeletal System|Skull|Cranium|Mandible", Names(ObjectHierarchy.GetBrowsingPath(GameObject.Find("Skull").transform, false)));
+		Assert.Equal("Default", Names(ObjectHierarchy.GetPath(GameObject.Find("Default").transform, false)));
 	});
 
 	[Fact]

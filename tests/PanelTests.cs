@@ -85,6 +85,11 @@ public class PanelTests
 		run.Do("click SidepanelButtons/4$About", "click Top/ResetButton");
 		Assert.False(control.SidepanelExpanded);
 		Assert.Null(GameObject.Find("AboutTab"));
+		var area = GameObject.Find("SwipeArea");
+		area.GetComponent<BoxCollider>().size = new Vector3(200, 200, 1);
+		area.transform.localPosition = new Vector3(412, 200, 0);
+		run.Do("swipe 900 600 left");
+		Assert.True(control.SidepanelExpanded);
 	});
 
 	[Fact]

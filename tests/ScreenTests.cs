@@ -142,11 +142,14 @@ public class ScreenTests
 		var run = new Run("Main");
 		var panel = F("HierarchyTab").GetComponentInChildren<UIPanel>();
 		run.Do("click Settings/Fullscreen");
-		Assert.True(Screen.fullScreen && Screen.width == 640 && Screen.height == 480);
+		Assert.True(Screen.fullScreen && Screen.width == 1920 && Screen.height == 1080);
+		Messenger.Broadcast("HideExitFullscreenButton");
+		Assert.Null(F("EXIT_FULLSCREEN"));
+		Messenger.Broadcast("ShowExitFullscreenButton");
 		panel.clipRange = new Vector4();
 		run.Do("click EXIT_FULLSCREEN");
 		Assert.False(Screen.fullScreen);
-		Assert.Equal(new Vector4(0, 0, 300, 280), panel.clipRange);
+		Assert.Equal(new Vector4(0, 0, 300, 568), panel.clipRange);
 	});
 
 	[Fact]

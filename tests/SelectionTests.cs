@@ -93,10 +93,12 @@ public class SelectionTests
 		Is(cranium, OState.Hidden, "Transparent/Diffuse");
 		Assert.Equal("HiddenState", StateSprite());
 		Assert.Equal("HiddenState", Sprite("4$Cranium"));
-		run.Do("click StateButton");
+		Assert.Single(Run.Lines(run.Do("click StateButton"), "Remember State?"));
 		Is(cranium, OState.Solid, "Diffuse");
 		Assert.Equal("SolidState", StateSprite());
 		Assert.Equal("SolidState", Sprite("4$Cranium"));
+		DB.MakeSystemTransparent("Skeletal System");
+		Assert.Equal(0.3f, Shown(Go("Mandible")).a, 3);
 	});
 
 	[Theory]
