@@ -53,6 +53,8 @@ public class ControlsInfo : MonoBehaviour {
 		Messenger.RemoveListener("PanelExpanded", OnPanelExpanded);
 		Messenger.RemoveListener("PanelRetracted", OnPanelRetracted);
 		Messenger<bool>.RemoveListener("ShowControlsOnStartChange", OnShowControlsOnStartChange);
+		UIEventListener.Get(touchControlsInfoWindowCloseButton).onClick -= OnCloseButtonClick;
+		UIEventListener.Get(showOnStartCheck).onClick -= OnShowOnStartChange;
 	}
 	
 	private void OnFirstPanelExpandDone(){

@@ -386,15 +386,15 @@ public class CycleObjectStates : MonoBehaviour
 		DB.SetObjectMark(go.transform, false);
 		yield return new WaitForEndOfFrame();
 		OState s = DB.GetObjectState(go.transform);
-		if(s == OState.Solid) OSelection.currentSelection.MakeTransparent();
+		if(s == OState.Solid) go.MakeTransparent();
 		else if(s == OState.Transparent)
 		{
-			OSelection.currentSelection.MakeHidden();
+			go.MakeHidden();
 		}
 		else if(s == OState.Hidden)
 		{
-			OSelection.currentSelection.MakeSolid();
-			OSelection.currentSelection.Mark();
+			go.MakeSolid();
+			go.Mark();
 		}
 		yield return  new WaitForEndOfFrame();
 		// The sprite and the hierarchy refresh read the state after the change, one frame end

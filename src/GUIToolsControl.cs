@@ -17,7 +17,7 @@ public class GUIToolsControl : MonoBehaviour {
 		UIEventListener.Get(toggleButton).onClick += ToggleMenu;
 	}
 	private void OnDisable(){
-		
+		UIEventListener.Get(toggleButton).onClick -= ToggleMenu;
 	}
 	
 	private IEnumerator WaitForPositionReset(float s){
@@ -31,6 +31,7 @@ public class GUIToolsControl : MonoBehaviour {
 			StartCoroutine(Hide());
 			iconSprite.spriteName = "test_slideout";
 		}else{
+			StopAllCoroutines();
 			NGUITools.SetActive(toolsPanel, true);
             toolsPanel.transform.parent.animation.Play("ToolsOut");
 			iconSprite.spriteName = "test_slidein";

@@ -76,6 +76,7 @@ public class OLoad : MonoBehaviour
 			{
 				progress.Reset();
 
+				DB.SetSystemLoadingStarted(s,true);
 
 				while(!Application.CanStreamedLevelBeLoaded(DB.GetSystemName(s)))
 				{	
@@ -87,8 +88,6 @@ public class OLoad : MonoBehaviour
 				if(Application.CanStreamedLevelBeLoaded(DB.GetSystemName(s)))
 				{
 	
-					DB.SetSystemLoadingStarted(s,true);
-					
 
 					async = Application.LoadLevelAdditiveAsync(DB.GetSystemName(s));
 

@@ -31,6 +31,7 @@ public class ObjectNameControl : MonoBehaviour {
 
 	private void OnObjectsReset(){
 		selection = string.Empty;
+		hover = string.Empty;
 		objectName.text = string.Empty;
 	}
 

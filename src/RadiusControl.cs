@@ -73,6 +73,7 @@ public class RadiusControl : MonoBehaviour
 			if(radius >= radiusMax)
 			{
 				radius = radiusMax;
+				OnObjectsInRadiusUpdate();
 				allowChange = true;
 				return;
 			}
@@ -98,6 +99,7 @@ public class RadiusControl : MonoBehaviour
 			if(radius <= radiusMin)
 			{
 				radius = radiusMin;
+				OnObjectsInRadiusUpdate();
 				allowChange = true;
 				return;
 			}

@@ -179,7 +179,9 @@ public static class Scenes
 		changeTags.ROOT = testModel;
 		changeTags.tag = "Skeletal System Group";
 		Obj("RemoveColliders", editorTools).AddComponent<RemoveColliders>().ROOT = testModel;
-		Obj("TurnOffRenderers", editorTools).AddComponent<TurnOffRenderers>().ROOT = testModel;
+		TurnOffRenderers turnOffRenderers = Obj("TurnOffRenderers", editorTools).AddComponent<TurnOffRenderers>();
+		turnOffRenderers.ROOT = testModel;
+		turnOffRenderers.off = true;
 
 		// Prefabs: templates under an inactive holder.
 		GameObject prefabs = Obj("Prefabs", null, 0, 0, false);

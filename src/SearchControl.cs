@@ -87,12 +87,12 @@ public class SearchControl : MonoBehaviour
 		if (go.name == "HLabel")
 		{
 			gameObject = GameObject.Find(ProcessName(go.transform.parent.name));
-			Debug.Log("HLABEL PRESSED! " + gameObject.name);
+			if (gameObject != null) Debug.Log("HLABEL PRESSED! " + gameObject.name);
 		}
 		else if (go.name == "HButton")
 		{
 			gameObject = GameObject.Find(ProcessName(go.transform.parent.name));
-			Debug.Log("HBUTTON PRESSED! " + gameObject.name);
+			if (gameObject != null) Debug.Log("HBUTTON PRESSED! " + gameObject.name);
 		}
 	}
 

@@ -1,7 +1,8 @@
 /*
- * Sends a label's text to a web form as one GET request, shows a confirmation for four seconds,
- * then restores the placeholder. sendable is cleared on click and set again only when the send
- * finishes or input is rejected, so clicks during a send are ignored.
+ * Sends a label's text to a web form as one GET request; when it went through, shows a
+ * confirmation for four seconds, then restores the placeholder, and when it failed, keeps the
+ * text. sendable is cleared on click and set again only when the send finishes or input is
+ * rejected, so clicks during a send are ignored.
  */
 using UnityEngine;
 using System.Collections;
@@ -33,9 +34,14 @@ public class SendFeedback : MonoBehaviour
 		Debug.Log("Feedback : " + feedback);
 		WWW www = new WWW("http://www.brivirel.example/process-submission.php?object=&image=&text=&book=&email=&message=" + WWW.EscapeURL(feedback));
 		yield return www;  
-		if (www.error != null) Debug.Log(www.error);
+		bool failed = www.error != null;
+		if (failed) Debug.Log(www.error);
 		www.Dispose();
-		// This runs even when the request failed, since the error is only logged.
+		if (failed)
+		{
+			sendable = true;
+			yield break;
+		}
 		inputText.text = "Feedback sent!";
 		yield return new WaitForSeconds(4f);
 		sendable = true;

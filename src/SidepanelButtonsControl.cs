@@ -47,6 +47,11 @@ public class SidepanelButtonsControl : MonoBehaviour
 		Messenger.RemoveListener( "ResetObjects", new Callback( OnReset ) );
 		Messenger.RemoveListener( "ShowSidepanel", new Callback ( OnShowSidepanel ));
 		Messenger.RemoveListener( "HideSidepanel", new Callback ( OnHideSidepanel ));
+
+		foreach (GameObject button in sidepanelButtonList)
+		{
+			UIEventListener.Get( button ).onClick -= OnClick;
+		}
 	}
 
 	void Start () 

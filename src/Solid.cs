@@ -9,6 +9,7 @@ public class Solid : MonoBehaviour, IRemovable {
 		transform.renderer.material.shader = s;
 		Color c = transform.renderer.material.color;
 		c.a = 1f;
+		transform.renderer.material.color = c;
 		DB.SetObjectState(transform, OState.Solid);
 	}
 	

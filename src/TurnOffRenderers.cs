@@ -11,7 +11,7 @@ public class TurnOffRenderers : MonoBehaviour
 		foreach (Transform subChild in subChildren) 
 		{
 			if(subChild.renderer){
-				subChild.renderer.enabled = off; 
+				subChild.renderer.enabled = !off; 
 				
 			}
 		}
