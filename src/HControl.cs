@@ -117,23 +117,23 @@ public class HControl : MonoBehaviour
 	{
 		_go = NGUITools.AddChild(grid, GroupElement);
 		_go.name = "_" + (i + 1) + separator + DB.GetSystemName(i);
-		UILabel componentInChildren = _go.GetComponentInChildren<UILabel>();
+		UILabel label = _go.GetComponentInChildren<UILabel>();
 		if (DB.IsSystemAvailable(i))
 		{
-			componentInChildren.text = DB.GetSystemName(i);
+			label.text = DB.GetSystemName(i);
 		}
 		else
 		{
-			componentInChildren.GetComponentInChildren<UILabel>().text = "[PRO] " + DB.GetSystemName(i);
+			label.text = "[PRO] " + DB.GetSystemName(i);
 		}
-		UISprite componentInChildren2 = _go.GetComponentInChildren<UISprite>();
+		UISprite sprite = _go.GetComponentInChildren<UISprite>();
 		if (DB.IsSystemLoaded(i))
 		{
-			componentInChildren2.spriteName = "SolidState";
+			sprite.spriteName = "SolidState";
 		}
 		else
 		{
-			componentInChildren2.spriteName = "HiddenState";
+			sprite.spriteName = "HiddenState";
 		}
 		Transform[] componentsInChildren = _go.GetComponentsInChildren<Transform>();
 		foreach (Transform transform in componentsInChildren)
@@ -148,13 +148,13 @@ public class HControl : MonoBehaviour
 	private void SetObjectButton(int i)
 	{
 		_go = NGUITools.AddChild(grid, ObjectElement);
-		_go.name = string.Concat(i + 1, separator, hierarchy[i].name);
+		_go.name = (i + 1) + separator + hierarchy[i].name;
 		if (target != null && target.name == hierarchy[i].name)
 		{
 			_go.GetComponentInChildren<UILabel>().color = Color.yellow;
 		}
-		UISprite componentInChildren = _go.GetComponentInChildren<UISprite>();
-		SetElementStateTexture(componentInChildren, i);
+		UISprite sprite = _go.GetComponentInChildren<UISprite>();
+		SetElementStateTexture(sprite, i);
 		_go.GetComponentInChildren<UILabel>().text = hierarchy[i].name;
 		Transform[] componentsInChildren = _go.GetComponentsInChildren<Transform>();
 		foreach (Transform transform in componentsInChildren)
@@ -170,8 +170,8 @@ public class HControl : MonoBehaviour
 	{
 		_go = NGUITools.AddChild(grid, GroupElement);
 		_go.name = "_" + (i + 1) + separator + hierarchy[i].name;
-		UISprite componentInChildren = _go.GetComponentInChildren<UISprite>();
-		SetElementStateTexture(componentInChildren, i);
+		UISprite sprite = _go.GetComponentInChildren<UISprite>();
+		SetElementStateTexture(sprite, i);
 		_go.GetComponentInChildren<UILabel>().text = hierarchy[i].name;
 		Transform[] componentsInChildren = _go.GetComponentsInChildren<Transform>();
 		foreach (Transform transform in componentsInChildren)
@@ -307,7 +307,7 @@ public class HControl : MonoBehaviour
 							UIEventListener.Get(t.gameObject).onClick -= OnClick;
 						}
 					}
-					UnityEngine.Object.Destroy(t.gameObject);
+					Destroy(t.gameObject);
 				}
 			}
 		}
@@ -322,56 +322,53 @@ public class HControl : MonoBehaviour
 	{
 		if (draggablePanel.gameObject.active)
 		{
-			Transform component = go.GetComponent<Transform>();
-			bool flag = true;
-			Transform[] componentsInChildren = hierarchyGrid.gameObject.GetComponentsInChildren<Transform>();
-			Transform[] array = componentsInChildren;
-			foreach (Transform transform in array)
+			Transform selected = go.transform;
+			bool notListed = true;
+			Transform[] elements = hierarchyGrid.gameObject.GetComponentsInChildren<Transform>();
+			foreach (Transform element in elements)
 			{
-				if (transform.name == "HLabel" && component.name == ProcessGridElementName(transform.parent.name))
+				if (element.name == "HLabel" && selected.name == ProcessGridElementName(element.parent.name))
 				{
-					flag = false;
+					notListed = false;
 				}
 			}
-			if (flag)
+			if (notListed)
 			{
-				target = component;
+				target = selected;
 				currentHState = hState.objects;
 				currentHMode = hMode.viewSystem;
 				RebuildHierarchy();
 				return;
 			}
 			Transform previousTarget = target;
-			target = component;
+			target = selected;
 			currentHState = hState.objects;
 			currentHMode = hMode.viewSystem;
-			component.gameObject.MakeSolid(NotifyStateChange.on);
-			Transform[] array2 = componentsInChildren;
-			foreach (Transform transform2 in array2)
+			selected.gameObject.MakeSolid(NotifyStateChange.on);
+			foreach (Transform element in elements)
 			{
-				if (!(transform2.name == "HLabel"))
+				if (element.name != "HLabel")
 				{
 					continue;
 				}
-				if (component.name == ProcessGridElementName(transform2.parent.name))
+				if (selected.name == ProcessGridElementName(element.parent.name))
 				{
-					transform2.parent.gameObject.GetComponentInChildren<UILabel>().color = Color.yellow;
-					Transform[] componentsInChildren2 = transform2.parent.gameObject.GetComponentsInChildren<Transform>();
-					Transform[] array3 = componentsInChildren2;
-					foreach (Transform transform3 in array3)
+					element.parent.gameObject.GetComponentInChildren<UILabel>().color = Color.yellow;
+					Transform[] rowParts = element.parent.gameObject.GetComponentsInChildren<Transform>();
+					foreach (Transform rowPart in rowParts)
 					{
-						if (transform3.name == "HButton")
+						if (rowPart.name == "HButton")
 						{
-							transform3.GetComponentInChildren<UISprite>().spriteName = "SolidState";
+							rowPart.GetComponentInChildren<UISprite>().spriteName = "SolidState";
 						}
 					}
 				}
-				else if (previousTarget != null && previousTarget.name == ProcessGridElementName(transform2.parent.name))
+				else if (previousTarget != null && previousTarget.name == ProcessGridElementName(element.parent.name))
 				{
-					transform2.parent.gameObject.GetComponentInChildren<UILabel>().color = Color.white;
+					element.parent.gameObject.GetComponentInChildren<UILabel>().color = Color.white;
 				}
 			}
-			target = component;
+			target = selected;
 		}
 	}
 
@@ -411,26 +408,26 @@ public class HControl : MonoBehaviour
 	{
 		if (go.name == "HLabel")
 		{
-			GameObject gameObject = null;
+			GameObject clicked = null;
 			foreach (Transform item in hierarchy)
 			{
 				if (item.name == go.GetComponentInChildren<UILabel>().text)
 				{
-					gameObject = item.gameObject;
+					clicked = item.gameObject;
 				}
 			}
-			if (gameObject.renderer)
+			if (clicked.renderer)
 			{
 				currentHState = hState.objects;
 				query = "Search...";
-				Messenger<GameObject>.Broadcast("SelectionChange", gameObject);
-				Messenger<GameObject>.Broadcast("ChangeTargetFocusTo", gameObject);
+				Messenger<GameObject>.Broadcast("SelectionChange", clicked);
+				Messenger<GameObject>.Broadcast("ChangeTargetFocusTo", clicked);
 				Messenger.Broadcast("RadiusControlModeReset");
 			}
-			else if (gameObject.transform.parent != null)
+			else if (clicked.transform.parent != null)
 			{
 				currentHState = hState.groups;
-				targetGroup = gameObject.transform;
+				targetGroup = clicked.transform;
 				RebuildHierarchy();
 			}
 			else
@@ -441,18 +438,18 @@ public class HControl : MonoBehaviour
 		}
 		else
 		{
-			if (!(go.name == "HButton"))
+			if (go.name != "HButton")
 			{
 				return;
 			}
-			GameObject gameObject2 = GameObject.Find(ProcessName(go.transform.parent.name));
-			if (gameObject2.renderer)
+			GameObject part = GameObject.Find(ProcessName(go.transform.parent.name));
+			if (part.renderer)
 			{
-				Messenger<GameObject, UISprite>.Broadcast("ChangeObjectStateStatically", gameObject2, go.GetComponentInChildren<UISprite>());
+				Messenger<GameObject, UISprite>.Broadcast("ChangeObjectStateStatically", part, go.GetComponentInChildren<UISprite>());
 			}
 			else
 			{
-				Messenger<GameObject, UISprite>.Broadcast("ChangeGroupStateStatically", gameObject2, go.GetComponentInChildren<UISprite>());
+				Messenger<GameObject, UISprite>.Broadcast("ChangeGroupStateStatically", part, go.GetComponentInChildren<UISprite>());
 			}
 		}
 	}
@@ -512,22 +509,21 @@ public class HControl : MonoBehaviour
 
 	private void OnTextureStateRecheck()
 	{
-		Transform[] componentsInChildren = hierarchyGrid.gameObject.GetComponentsInChildren<Transform>();
-		Transform[] array = componentsInChildren;
-		foreach (Transform transform in array)
+		Transform[] elements = hierarchyGrid.gameObject.GetComponentsInChildren<Transform>();
+		foreach (Transform transform in elements)
 		{
-			if (!(transform.name == "HButton") || !(ProcessGridElementName(transform.parent.name) != "Search"))
+			if (transform.name != "HButton" || ProcessGridElementName(transform.parent.name) == "Search")
 			{
 				continue;
 			}
-			GameObject gameObject = GameObject.Find(ProcessGridElementName(transform.parent.name));
-			if (gameObject == null)
+			GameObject part = GameObject.Find(ProcessGridElementName(transform.parent.name));
+			if (part == null)
 			{
 				continue;
 			}
-			if (gameObject.renderer)
+			if (part.renderer)
 			{
-				OState objectState = DB.GetObjectState(gameObject.transform);
+				OState objectState = DB.GetObjectState(part.transform);
 				if (objectState == OState.Solid)
 				{
 					transform.GetComponentInChildren<UISprite>().spriteName = "SolidState";
@@ -542,7 +538,7 @@ public class HControl : MonoBehaviour
 				}
 				continue;
 			}
-			OState groupState = DB.GetGroupState(gameObject);
+			OState groupState = DB.GetGroupState(part);
 			if (groupState == OState.Solid)
 			{
 				transform.GetComponentInChildren<UISprite>().spriteName = "SolidState";
@@ -565,16 +561,16 @@ public class HControl : MonoBehaviour
 
 	private string ProcessName(string name)
 	{
-		string[] array = name.Split(separator[0]);
-		return array[1];
+		string[] parts = name.Split(separator[0]);
+		return parts[1];
 	}
 
 	private string ProcessSystemName(string name)
 	{
 		if (name.Contains("[PRO] "))
 		{
-			string[] array = name.Split(new string[1] { "[PRO] " }, StringSplitOptions.None);
-			return array[1];
+			string[] parts = name.Split(new string[] { "[PRO] " }, StringSplitOptions.None);
+			return parts[1];
 		}
 		return name;
 	}

@@ -83,22 +83,22 @@ public class SearchControl : MonoBehaviour
 	private void OnSearchItemClick(GameObject go)
 	{
 		Debug.Log("CLICKED!");
-		GameObject gameObject = null;
+		GameObject clicked = null;
 		if (go.name == "HLabel")
 		{
-			gameObject = GameObject.Find(ProcessName(go.transform.parent.name));
-			if (gameObject != null) Debug.Log("HLABEL PRESSED! " + gameObject.name);
+			clicked = GameObject.Find(ProcessName(go.transform.parent.name));
+			if (clicked != null) Debug.Log("HLABEL PRESSED! " + clicked.name);
 		}
 		else if (go.name == "HButton")
 		{
-			gameObject = GameObject.Find(ProcessName(go.transform.parent.name));
-			if (gameObject != null) Debug.Log("HBUTTON PRESSED! " + gameObject.name);
+			clicked = GameObject.Find(ProcessName(go.transform.parent.name));
+			if (clicked != null) Debug.Log("HBUTTON PRESSED! " + clicked.name);
 		}
 	}
 
 	public void Init(string query)
 	{
-		input = base.gameObject.GetComponent<UIInput>();
+		input = gameObject.GetComponent<UIInput>();
 		input.text = query;
 	}
 
@@ -121,19 +121,19 @@ public class SearchControl : MonoBehaviour
 				_go = NGUITools.AddChild(resultsGrid.gameObject, objectPrefab);
 				_go.name = i + 1 + separator + t.name;
 				_go.GetComponentInChildren<UILabel>().text = t.name;
-				UISprite component = _go.GetComponentInChildren<UISprite>();
+				UISprite sprite = _go.GetComponentInChildren<UISprite>();
 				OState objectState = DB.GetObjectState(t);
 				if (objectState == OState.Solid)
 				{
-					component.spriteName = "SolidState";
+					sprite.spriteName = "SolidState";
 				}
 				else if (objectState == OState.Transparent)
 				{
-					component.spriteName = "TransparentState";
+					sprite.spriteName = "TransparentState";
 				}
 				else if (objectState == OState.Hidden)
 				{
-					component.spriteName = "HiddenState";
+					sprite.spriteName = "HiddenState";
 				}
 				resultsGrid.Reposition();
 				mainTable.Reposition();
@@ -143,19 +143,19 @@ public class SearchControl : MonoBehaviour
 			{
 				_go = NGUITools.AddChild(resultsGrid.gameObject, groupPrefab);
 				_go.name = "_" + (i + 1) + separator + t.name;
-				UISprite component = _go.GetComponentInChildren<UISprite>();
+				UISprite sprite = _go.GetComponentInChildren<UISprite>();
 				OState groupState = DB.GetGroupState(t.gameObject);
 				if (groupState == OState.Solid)
 				{
-					component.spriteName = "SolidState";
+					sprite.spriteName = "SolidState";
 				}
 				else if (groupState == OState.Transparent)
 				{
-					component.spriteName = "TransparentState";
+					sprite.spriteName = "TransparentState";
 				}
 				else if (groupState == OState.Hidden)
 				{
-					component.spriteName = "HiddenState";
+					sprite.spriteName = "HiddenState";
 				}
 			}
 			_go.GetComponentInChildren<UILabel>().text = t.name;
@@ -165,8 +165,8 @@ public class SearchControl : MonoBehaviour
 		{
 			_go = NGUITools.AddChild(resultsGrid.gameObject, groupPrefab);
 			_go.name = "_" + (i + 1) + separator + searchDummyObjectControl.objectName[j];
-			UISprite component = _go.GetComponentInChildren<UISprite>();
-			component.spriteName = "HiddenState";
+			UISprite sprite = _go.GetComponentInChildren<UISprite>();
+			sprite.spriteName = "HiddenState";
 			_go.GetComponentInChildren<UILabel>().text = searchDummyObjectControl.objectName[j] + " [" + searchDummyObjectControl.systemName[j] + "]";
 			resultsGrid.Reposition();
 			mainTable.Reposition();
@@ -174,13 +174,12 @@ public class SearchControl : MonoBehaviour
 		}
 		Transform[] elements = resultsGrid.gameObject.GetComponentsInChildren<Transform>();
 		Debug.Log("Elements : " + elements.Length);
-		Transform[] array = elements;
-		foreach (Transform t2 in array)
+		foreach (Transform element in elements)
 		{
-			if (t2.name == "HButton" || t2.name == "HLabel")
+			if (element.name == "HButton" || element.name == "HLabel")
 			{
-				Debug.Log("Subscribe : " + t2.parent.name);
-				UIEventListener.Get(t2.gameObject).onClick += OnSearchItemClick;
+				Debug.Log("Subscribe : " + element.parent.name);
+				UIEventListener.Get(element.gameObject).onClick += OnSearchItemClick;
 			}
 		}
 		resultsGrid.Reposition();
@@ -193,8 +192,7 @@ public class SearchControl : MonoBehaviour
 		Transform[] gridMembers = resultsGrid.GetComponentsInChildren<Transform>();
 		if (gridMembers.Length != 0)
 		{
-			Transform[] array = gridMembers;
-			foreach (Transform t in array)
+			foreach (Transform t in gridMembers)
 			{
 				if (t.name != "ResultsGrid")
 				{
@@ -203,7 +201,7 @@ public class SearchControl : MonoBehaviour
 						Debug.Log("Unsubscribe : " + t.name);
 						UIEventListener.Get(t.gameObject).onClick -= OnSearchItemClick;
 					}
-					UnityEngine.Object.Destroy(t.gameObject);
+					Destroy(t.gameObject);
 				}
 			}
 			yield return null;
@@ -218,8 +216,8 @@ public class SearchControl : MonoBehaviour
 
 	private string ProcessName(string name)
 	{
-		string[] array = name.Split(separator[0]);
-		return array[1];
+		string[] parts = name.Split(separator[0]);
+		return parts[1];
 	}
 
 	public void SetFocus()

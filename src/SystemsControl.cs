@@ -60,14 +60,14 @@ public class SystemsControl : MonoBehaviour
 			{
 				_go.GetComponentInChildren<UILabel>().text = "[PRO] " + DB.GetSystemName(i);
 			}
-			UISprite componentInChildren = _go.GetComponentInChildren<UISprite>();
+			UISprite sprite = _go.GetComponentInChildren<UISprite>();
 			if (DB.IsSystemLoaded(i))
 			{
-				componentInChildren.spriteName = "SolidState";
+				sprite.spriteName = "SolidState";
 			}
 			else
 			{
-				componentInChildren.spriteName = "HiddenState";
+				sprite.spriteName = "HiddenState";
 			}
 			availableSystemsGrid.Reposition();
 			mainTable.Reposition();
@@ -79,12 +79,11 @@ public class SystemsControl : MonoBehaviour
 		Transform[] gridMembers = availableSystemsGrid.GetComponentsInChildren<Transform>();
 		if (gridMembers.Length != 0)
 		{
-			Transform[] array = gridMembers;
-			foreach (Transform t in array)
+			foreach (Transform t in gridMembers)
 			{
 				if (t.name != "AvailableSystemsGrid")
 				{
-					Object.Destroy(t.gameObject);
+					Destroy(t.gameObject);
 				}
 			}
 			yield return null;
