@@ -208,7 +208,7 @@ public class OLoad : MonoBehaviour
 		{
 			if(t.renderer)
 			{
-				t.gameObject.layer = 2;
+				t.gameObject.layer = GAME.LayerCenter.Ignoreraycast;
 				t.renderer.enabled = false;
 			}
 		}
@@ -229,7 +229,7 @@ public class OLoad : MonoBehaviour
 			
 			if(t.renderer)
 			{		
-				t.gameObject.layer = 0;
+				t.gameObject.layer = GAME.LayerCenter.Default;
 				t.renderer.enabled = true;
 				progress.Update(increment);
 				progress.UpdateLabel(t.gameObject.name);
@@ -294,7 +294,7 @@ public class OLoad : MonoBehaviour
 			OSelection.currentSelection = null;
 		}
 
-		Object.Destroy(GameObject.Find(s));
+		Destroy(GameObject.Find(s));
 		
 		DB.UnloadSystemObjects(DB.GetSystemName(s));
 		

@@ -140,7 +140,7 @@ public class RadiusControl : MonoBehaviour
 				if(DB.GetObjectState(c.transform) != OState.Hidden)
 				{
 					c.renderer.enabled = true;
-					c.gameObject.layer = 0;
+					c.gameObject.layer = GAME.LayerCenter.Default;
 				}
 			}
 			
@@ -152,7 +152,7 @@ public class RadiusControl : MonoBehaviour
 			foreach(Transform t in objectsInRadius)
 			{
 				t.renderer.enabled = false;
-				t.gameObject.layer = 2;
+				t.gameObject.layer = GAME.LayerCenter.Ignoreraycast;
 			}
 			
 			objectsInRadius.Clear();
@@ -168,7 +168,7 @@ public class RadiusControl : MonoBehaviour
 					if(DB.GetObjectState(c.transform) != OState.Hidden)
 					{
 							c.renderer.enabled = true;
-							c.gameObject.layer = 0;
+							c.gameObject.layer = GAME.LayerCenter.Default;
 					}
 				}
 			}
