@@ -29,12 +29,12 @@ public class ObjectHierarchy {
 			
 			parent = target.parent;
 			if(showRoot){
-				while(parent != null && !(bool)parent.renderer){
+				while(parent != null && !parent.renderer){
 					list.Add (parent);
 					parent = parent.parent;
 				}
 			}else{
-				while(parent != null && parent.name != lim && !(bool)parent.renderer){
+				while(parent != null && parent.name != lim && !parent.renderer){
 					list.Add (parent);
 					parent = parent.parent;
 				}

@@ -33,8 +33,8 @@ public class PanelToggle : MonoBehaviour {
 	}
 	
 	public Rect BoundsToScreenRect(Bounds bounds){
-		Vector3 cen = NGUICamera.WorldToScreenPoint(new Vector3(bounds.min.x, bounds.max.y, 0f));
-		Vector3 extents = NGUICamera.WorldToScreenPoint(new Vector3(bounds.max.x, bounds.min.y, 0f));
-		return new Rect(cen.x, extents.y, extents.x - cen.x, cen.y - extents.y);
+		Vector3 topLeft = NGUICamera.WorldToScreenPoint(new Vector3(bounds.min.x, bounds.max.y, 0f));
+		Vector3 bottomRight = NGUICamera.WorldToScreenPoint(new Vector3(bounds.max.x, bounds.min.y, 0f));
+		return new Rect(topLeft.x, bottomRight.y, bottomRight.x - topLeft.x, topLeft.y - bottomRight.y);
 	}
 }

@@ -10,7 +10,7 @@ public class RemoveColliders : MonoBehaviour
 		foreach (Transform subChild in subChildren) 
 		{
 			if(subChild.renderer && subChild.gameObject.GetComponent<MeshCollider>()){
-				Object.DestroyImmediate(subChild.gameObject.GetComponent<MeshCollider>()); 
+				DestroyImmediate(subChild.gameObject.GetComponent<MeshCollider>()); 
 			}
 		}
 	}
