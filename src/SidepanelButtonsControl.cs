@@ -109,8 +109,8 @@ public class SidepanelButtonsControl : MonoBehaviour
 
 	string ProcessName( string name )
 	{
-		string[] delimiter = name.Split( separator[0] );
-		return delimiter[1];		
+		string[] fields = name.Split( separator[0] );
+		return fields[1];		
 	}
 	
 	IEnumerator OnSidepanelToggle() 

@@ -4,7 +4,7 @@ public class Solid : MonoBehaviour, IRemovable {
 	
 	public void Init(){
 		transform.renderer.enabled = true;
-		transform.gameObject.layer = 0;
+		transform.gameObject.layer = GAME.LayerCenter.Default;
 		Shader s = Shader.Find("Diffuse");
 		transform.renderer.material.shader = s;
 		Color c = transform.renderer.material.color;

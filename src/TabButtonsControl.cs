@@ -7,7 +7,6 @@
  * matching TabActive message.
  */
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class TabButtonsControl : MonoBehaviour 
@@ -28,7 +27,6 @@ public class TabButtonsControl : MonoBehaviour
 	/// </summary>
 	public static tab currentTab;
 	public string currentTabName;
-	private static Dictionary<string, int> et, eu;
 	private string separator = "$";
 	public UIAtlas atlas;
 	
