@@ -149,8 +149,8 @@ public class DataTabControl : MonoBehaviour
 	
 	private string ProcessName ( string name )
 	{
-		string[] delimiter = name.Split ( ","[0] );
-		return delimiter[0];		
+		string[] parts = name.Split ( ","[0] );
+		return parts[0];		
 	}
 	
 	private string ProcessTextAsset ( TextAsset ta, string on )

@@ -59,7 +59,7 @@ public class DataViewControl : MonoBehaviour {
                         if (r.tag == dataViewSystem[i].tag)
                         {
                             r.enabled = true;//return to original opacity...
-                            r.gameObject.layer = 0;
+                            r.gameObject.layer = GAME.LayerCenter.Default;
                             DB.SetObjectState(r.transform, OState.Solid, true);
 
                         }
@@ -89,7 +89,7 @@ public class DataViewControl : MonoBehaviour {
                         if (r.tag == dataViewSystem[i].tag)
                         {
                             r.enabled = false;
-                            r.gameObject.layer = 2;
+                            r.gameObject.layer = GAME.LayerCenter.Ignoreraycast;
                             DB.SetObjectState(r.transform, OState.Hidden, true);
                         }
                     }
@@ -105,7 +105,7 @@ public class DataViewControl : MonoBehaviour {
                         if (r.tag == dataViewSystem[i].tag)
                         {
                             r.enabled = true;//return to original opacity...
-                            r.gameObject.layer = 0;
+                            r.gameObject.layer = GAME.LayerCenter.Default;
                             DB.SetObjectState(r.transform, OState.Solid, true);
 
                         }
@@ -123,7 +123,7 @@ public class DataViewControl : MonoBehaviour {
                         if (r.tag == dataViewSystem[i].tag)
                         {
                             r.enabled = false;
-                            r.gameObject.layer = 2;
+                            r.gameObject.layer = GAME.LayerCenter.Ignoreraycast;
                             DB.SetObjectState(r.transform, OState.Hidden, true);
                         }
                     }

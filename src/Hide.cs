@@ -4,7 +4,7 @@ public class Hide : MonoBehaviour, IRemovable {
 	
 	public void Init(){
 		transform.renderer.enabled = false;
-		transform.gameObject.layer = 2;
+		transform.gameObject.layer = GAME.LayerCenter.Ignoreraycast;
 		DB.SetObjectState(transform, OState.Hidden);
 	}
 	
