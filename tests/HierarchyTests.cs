@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Hierarchy browsing and search (issue 7).</summary>
+/// <summary>Hierarchy browsing and search.</summary>
 public class HierarchyTests
 {
 	const string Grid = "label Sidepanel/HierarchyTab/Panel/ElementsGrid/";

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Tab panel, side panel, Data and data views (issue 8).</summary>
+/// <summary>Tab panel, side panel, Data and data views.</summary>
 public class PanelTests
 {
 	static string Visible(string tag)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Selection, focus, hover, states, the hide tool and reset (issue 6).</summary>
+/// <summary>Selection, focus, hover, states, the hide tool and reset.</summary>
 public class SelectionTests
 {
 	static Run Viewer(params string[] args)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Systems: start, load, Go Pro, load-count warning, unload (issue 5).</summary>
+/// <summary>Systems: start, load, Go Pro, load-count warning, unload.</summary>
 public class SystemsTests
 {
 	/// <summary>The HButton or HLabel of a system in the side panel's hierarchy.</summary>
