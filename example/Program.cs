@@ -156,9 +156,9 @@ public sealed class Player
 	void With(string path, Action<GameObject> act)
 	{
 		var names = path.Split('/');
-		var go = Walk().FirstOrDefault(t => Matches(t, names));
-		if (go == null) output.WriteLine("? no object " + path);
-		else act(go.gameObject);
+		var found = Walk().FirstOrDefault(t => Matches(t, names));
+		if (found == null) output.WriteLine("? no object " + path);
+		else act(found.gameObject);
 	}
 
 	static bool Matches(Transform t, string[] names)

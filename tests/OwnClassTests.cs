@@ -77,12 +77,12 @@ public class OwnClassTests
 		run.Do("wait 0.1");
 		Assert.Equal(OState.Hidden, DB.GetObjectState(part.transform));
 		Assert.False(part.renderer.enabled);
-		Assert.Equal(2, part.layer);
+		Assert.Equal(GAME.LayerCenter.Ignoreraycast, part.layer);
 		part.MakeSolid();
 		run.Do("wait 0.1");
 		Assert.Equal(OState.Solid, DB.GetObjectState(part.transform));
 		Assert.True(part.renderer.enabled);
-		Assert.Equal(0, part.layer);
+		Assert.Equal(GAME.LayerCenter.Default, part.layer);
 		Assert.Equal("Diffuse", part.renderer.material.shader.name);
 		Assert.Null(part.GetComponent<OFSM>());
 	});

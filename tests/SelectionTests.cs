@@ -23,7 +23,7 @@ public class SelectionTests
 	{
 		Assert.Equal(state, DB.GetObjectState(part.transform));
 		Assert.Equal(state != OState.Hidden, part.renderer.enabled);
-		Assert.Equal(state == OState.Hidden ? 2 : 0, part.layer);
+		Assert.Equal(state == OState.Hidden ? GAME.LayerCenter.Ignoreraycast : GAME.LayerCenter.Default, part.layer);
 		Assert.Equal(shader, part.renderer.sharedMaterial.shader.name);
 	}
 
